@@ -15,7 +15,7 @@ namespace Privetra
 		protected string MasterName;
         protected string MasterCookies;
         
-		protected void page_PreInit(object sender, EventArgs e)
+		protected void Page_PreInit(object sender, EventArgs e)
         {
             if (!CheckConnection())
             {

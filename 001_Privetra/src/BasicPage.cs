@@ -13,7 +13,7 @@ public class BasicPage:MyPage
 	/// Each failed check writes a message and calls Response.End, which stops the request, so the
 	/// checks run in order and the later ones rely on the earlier.
 	/// </summary>
-	protected void page_PreInit(object sender, System.EventArgs e)
+	protected void Page_PreInit(object sender, System.EventArgs e)
 	{
 		//基本检测
 		if(CheckConnection()==false)

@@ -45,7 +45,7 @@ namespace Privetra
         }
         protected void gvList_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            gvRowAddFun(ref e, 6);
+            gvRowAddFun(ref e, 6, 1);
 
         }
         protected void gvList_RowEditing(object sender, GridViewEditEventArgs e)

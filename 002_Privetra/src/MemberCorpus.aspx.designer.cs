@@ -1,0 +1,7 @@
+namespace Privetra
+{
+    public partial class MemberCorpus
+    {
+        protected System.Web.UI.WebControls.GridView gvList;
+    }
+}
