@@ -13,21 +13,15 @@ namespace Jet
 {
     public static class JetDb
     {
-        static readonly object Gate = new object();
-        static bool registered;
+        static JetDb()   // runs once; Mono.Data.Sqlite binds registered functions on every Open
+        {
+            foreach (Type f in new[] { typeof(LeftFn), typeof(RightFn), typeof(LenFn), typeof(InStrFn), typeof(DateDiffFn), typeof(NowFn) })
+                SqliteFunction.RegisterFunction(f);
+        }
 
         // Opens a connection to the SQLite file, with the Jet functions registered.
         public static SqliteConnection Open(string file)
         {
-            lock (Gate)
-            {
-                if (!registered)
-                {
-                    foreach (Type f in new[] { typeof(LeftFn), typeof(RightFn), typeof(LenFn), typeof(InStrFn), typeof(DateDiffFn), typeof(NowFn) })
-                        SqliteFunction.RegisterFunction(f);
-                    registered = true;
-                }
-            }
             var cn = new SqliteConnection("Data Source=" + file + ";Version=3;");
             cn.Open();
             return cn;
@@ -67,8 +61,7 @@ namespace Jet
                     if (Is(t, a, "top") && b >= 0 && char.IsDigit(t[b][0]))
                     {
                         if (open.Count > 0) { open.Pop(); open.Push(t[b]); } else outer = t[b];
-                        sb.Append(s);
-                        if (b + 1 < t.Count && !char.IsWhiteSpace(t[b + 1][0])) sb.Append(' ');
+                        sb.Append(b + 1 < t.Count && char.IsWhiteSpace(t[b + 1][0]) ? s : s + " ");
                         i = b;
                         continue;
                     }
@@ -124,17 +117,10 @@ namespace Jet
             r.AddRange(t.GetRange(u + 1, k - u));
             int name = Next(t, u), alias = Next(t, name);
             if (alias > 0 && alias <= k && !Is(t, alias, "as")) r.Insert(alias - u, "as ");   // SQLite wants AS before the alias
-            r.Add(" set ");
-            r.AddRange(sets);
-            r.Add(" from ");
-            r.AddRange(t.GetRange(join + 1, on - join - 1));
-            r.Add(" where ");
-            if (where < 0) r.AddRange(t.GetRange(on + 1, set - on - 1));
-            else
-            {
-                r.Add("("); r.AddRange(t.GetRange(on + 1, set - on - 1)); r.Add(") and (");
-                r.AddRange(t.GetRange(where + 1, t.Count - where - 1)); r.Add(")");
-            }
+            r.Add(" set"); r.AddRange(sets);
+            r.Add(" from"); r.AddRange(t.GetRange(join + 1, on - join - 1));
+            r.Add(" where ("); r.AddRange(t.GetRange(on + 1, set - on - 1)); r.Add(")");
+            if (where >= 0) { r.Add(" and ("); r.AddRange(t.GetRange(where + 1, t.Count - where - 1)); r.Add(")"); }
             return r;
         }
 
@@ -153,21 +139,13 @@ namespace Jet
                     while (j < n && (s[j] != '\'' || (j + 1 < n && s[j + 1] == '\''))) j += s[j] == '\'' ? 2 : 1;
                     j = Math.Min(j + 1, n);
                 }
-                else if (c == '[' || c == '"')
-                {
-                    int e = s.IndexOf(c == '[' ? ']' : '"', j);
-                    j = e < 0 ? n : e + 1;
-                }
+                else if (c == '[' || c == '"') { int e = s.IndexOf(c == '[' ? ']' : '"', j); j = e < 0 ? n : e + 1; }
                 else if (c == '#')
                 {
                     int e = s.IndexOf('#', j);
                     DateTime d;
                     if (e > j && ParseDate(s.Substring(j, e - j), out d))
-                    {
-                        t.Add("'" + d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
-                        i = e + 1;
-                        continue;
-                    }
+                    { t.Add("'" + d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"); i = e + 1; continue; }
                 }
                 else if (char.IsWhiteSpace(c)) { while (j < n && char.IsWhiteSpace(s[j])) j++; }
                 else if (char.IsLetterOrDigit(c) || c == '_') { while (j < n && (char.IsLetterOrDigit(s[j]) || s[j] == '_')) j++; }
@@ -177,16 +155,9 @@ namespace Jet
             return t;
         }
 
-        static int Next(List<string> t, int i)
-        {
-            for (i++; i >= 0 && i < t.Count; i++) if (!char.IsWhiteSpace(t[i][0])) return i;
-            return -1;
-        }
-        static int Prev(List<string> t, int i)
-        {
-            for (i--; i >= 0; i--) if (!char.IsWhiteSpace(t[i][0])) return i;
-            return -1;
-        }
+        // Index of the next / previous token that is not white space, -1 when none.
+        static int Next(List<string> t, int i) { for (i++; i >= 0 && i < t.Count; i++) if (!char.IsWhiteSpace(t[i][0])) return i; return -1; }
+        static int Prev(List<string> t, int i) { for (i--; i >= 0; i--) if (!char.IsWhiteSpace(t[i][0])) return i; return -1; }
         static bool Is(List<string> t, int i, string w) { return i >= 0 && i < t.Count && string.Equals(t[i], w, StringComparison.OrdinalIgnoreCase); }
         static bool IsLit(List<string> t, int i) { return i >= 0 && t[i][0] == '\''; }
 
@@ -196,9 +167,8 @@ namespace Jet
             if (o is DateTime) { d = (DateTime)o; return true; }
             string s = o as string;
             if (string.IsNullOrWhiteSpace(s)) return false;
-            s = s.Trim();
-            return DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out d)
-                || DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d);
+            return DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out d)
+                || DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out d);
         }
         internal static string Str(object o) { return o == null || o is DBNull ? null : Convert.ToString(o, CultureInfo.InvariantCulture); }
     }

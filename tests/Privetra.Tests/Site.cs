@@ -88,6 +88,16 @@ public sealed class Browser
         return Html = response.Content.ReadAsStringAsync().Result;
     }
 
+    /// <summary>Posts a plain form (no Web Forms fields) to the url.</summary>
+    public string PostForm(string url, params (string, string)[] fields)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (var (k, v) in fields) form[k] = v;
+        var response = client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+        Url = response.RequestMessage.RequestUri.ToString();
+        return Html = response.Content.ReadAsStringAsync().Result;
+    }
+
     /// <summary>Posts the current page's form back with its hidden fields, the given fields and
     /// the button (a name, or "$target" for a LinkButton or an AutoPostBack control).</summary>
     public string Post(string button, params (string, string)[] fields)
