@@ -74,7 +74,7 @@ namespace Privetra
                 Response.End();
             }
             //保存到数据库
-            ExecuteSql("insert into [Xk_Content] (title,author,content,keyword,columnid,columnName,columnCode,tcolor,isimg,img,istop,isdis,outurl,isout,ispass,source,sourceurl,summary,[Byte]) values ('" + titleValue + "','" + uName.Replace("'", "''") + "','" + contentValue + "','" + keyValue + "'," + selectColumn + ",'" + selectColumnName.Replace("'", "''") + "','" + selectColumncode.Replace("'", "''") + "',0,0,'',0," + type + ",'',0," + isManager + ",'','','',"+ contentValue.Length +")");
+            ExecuteSql("insert into [Xk_Content] (title,author,AuthorId,content,keyword,columnid,columnName,columnCode,tcolor,isimg,img,istop,isdis,outurl,isout,ispass,source,sourceurl,summary,[Byte]) values ('" + titleValue + "','" + uName.Replace("'", "''") + "'," + uId + ",'" + contentValue + "','" + keyValue + "'," + selectColumn + ",'" + selectColumnName.Replace("'", "''") + "','" + selectColumncode.Replace("'", "''") + "',0,0,'',0," + type + ",'',0," + isManager + ",'','','',"+ contentValue.Length +")");
             //XkSystem 表中文章数+1            
             ExecuteSql("UPDATE XK_System SET TopicNum=TopicNum+1");
             //加1

@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Privetra.Register" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <link href="images/site.css" type="text/css" rel="stylesheet" />
+    <title></title>
+</head>
+<body>
+<form id="form1" runat="server">
+<div class="page">
+<h2>会员注册</h2>
+<table class="form">
+    <tr><td>用户名：</td><td><asp:TextBox ID="txtName" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtName" ErrorMessage="请输入用户名" CssClass="err" Display="Dynamic" />
+        <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="txtName" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="该用户名已被注册" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>密码：</td><td><asp:TextBox ID="txtPass" runat="server" TextMode="Password" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtPass" ErrorMessage="请输入密码" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>确认密码：</td><td><asp:TextBox ID="txtPass2" runat="server" TextMode="Password" />
+        <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="txtPass2" ControlToCompare="txtPass" ErrorMessage="两次密码不一致" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>电子邮件：</td><td><asp:TextBox ID="txtEmail" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="txtEmail" ErrorMessage="请输入电子邮件" CssClass="err" Display="Dynamic" />
+        <asp:CustomValidator ID="CustomValidator2" runat="server" ControlToValidate="txtEmail" OnServerValidate="CustomValidator2_ServerValidate" ErrorMessage="该邮箱已被注册" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>密码问题：</td><td><asp:TextBox ID="txtQuestion" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtQuestion" ErrorMessage="请输入密码问题" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>问题答案：</td><td><asp:TextBox ID="txtAnswer" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="txtAnswer" ErrorMessage="请输入问题答案" CssClass="err" Display="Dynamic" /></td></tr>
+    <tr><td>性别：</td><td><asp:RadioButtonList ID="rblSex" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow">
+            <asp:ListItem Value="1" Selected="True">男</asp:ListItem>
+            <asp:ListItem Value="0">女</asp:ListItem>
+        </asp:RadioButtonList></td></tr>
+    <tr><td>生日：</td><td><input type="text" name="date1" id="date1" /> (如 1990-1-1)</td></tr>
+    <tr><td>真实姓名：</td><td><asp:TextBox ID="txtUname" runat="server" /></td></tr>
+    <tr><td>主页：</td><td><asp:TextBox ID="txtUrl" runat="server" /></td></tr>
+    <tr><td>QQ：</td><td><asp:TextBox ID="txtQq" runat="server" /></td></tr>
+    <tr><td>ICQ：</td><td><asp:TextBox ID="txtIcq" runat="server" /></td></tr>
+    <tr><td>MSN：</td><td><asp:TextBox ID="txtMsn" runat="server" /></td></tr>
+    <tr><td>来自：</td><td><asp:TextBox ID="txtFrom" runat="server" /></td></tr>
+    <tr><td></td><td><asp:Button ID="btnSave" runat="server" Text="注 册" OnClick="btnSave_Click" /> <a href="Default.aspx">返回首页</a></td></tr>
+</table>
+</div>
+</form>
+</body>
+</html>
