@@ -103,7 +103,7 @@ namespace Privetra
 
         protected void gvReviewList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            string postId = GetValueByKey("contentId", "xk_Review", "id=" + gvReviewList.DataKeys[e.RowIndex].Value);
+            string postId = GetValueByKey("ArticleId", "xk_Review", "id=" + gvReviewList.DataKeys[e.RowIndex].Value);
             ExecuteSql("delete from [xk_Review] where id=" + gvReviewList.DataKeys[e.RowIndex].Value);
             if (postId != "")
             {
