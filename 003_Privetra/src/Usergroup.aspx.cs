@@ -110,7 +110,7 @@ namespace Privetra
                 this.ErrMsg = "系统默认用户组不允许删除!";
                 base.ShowErr(0);
             }
-            string uTotal = base.GetValueByKey("count(id)", "xk_usergroup", "User_Group" + this.gvList.DataKeys[e.RowIndex].Value);
+            string uTotal = base.GetValueByKey("count(id)", "xk_user", "User_Group=" + this.gvList.DataKeys[e.RowIndex].Value);
             base.ExecuteSql("update [xk_usergroup] set UserTotal=UserTotal+" + uTotal + " where id=1");
             base.ExecuteSql("update [xk_user] set User_Group=1 where User_Group=" + this.gvList.DataKeys[e.RowIndex].Value);
             base.ExecuteSql("delete from [xk_usergroup] where ID=" + this.gvList.DataKeys[e.RowIndex].Value);
