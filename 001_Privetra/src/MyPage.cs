@@ -192,7 +192,7 @@ public class MyPage : System.Web.UI.Page
 		StringBuilder sb = new StringBuilder("<ul>");
 		foreach (DataRow row in dt.Rows)
 		{
-			sb.Append("<li><a href=\"ViewPlacard.aspx?id=" + row[0] + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(row[1].ToString()) + "</a></li>");
+			sb.Append("<li><a href=\"/ViewPlacard.aspx?id=" + row[0] + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(row[1].ToString()) + "</a></li>");
 		}
 		return sb.Append("</ul>").ToString();
 	}

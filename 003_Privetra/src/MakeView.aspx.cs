@@ -159,7 +159,7 @@ public class Manager_MakeView : Privetra.Admin
                 str = new StringBuilder(topStr + str.ToString() + bottomStr);
             }
             string columPath = Request.PhysicalApplicationPath + "\\ArticleView\\" + Convert.ToDateTime(dt.Rows[i][7].ToString()).ToShortDateString();
-            string ff1 = @"\Article_View_" + dt.Rows[i][0].ToString() + ".htm";
+            string ff1 = @"\Article_View_" + dt.Rows[i][0].ToString() + ".Htm";
             if (!Directory.Exists(columPath))
             {
                 Directory.CreateDirectory(columPath);
