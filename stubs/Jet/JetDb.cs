@@ -22,7 +22,7 @@ namespace Jet
         // Opens a connection to the SQLite file, with the Jet functions registered.
         public static SqliteConnection Open(string file)
         {
-            var cn = new SqliteConnection("Data Source=" + file + ";Version=3;");
+            var cn = new SqliteConnection("Data Source=" + file + ";Version=3;FailIfMissing=True;");
             cn.Open();
             return cn;
         }

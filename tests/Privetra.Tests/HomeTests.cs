@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Privetra.Tests;
@@ -64,5 +65,21 @@ public class HomeTests
             site.Sql("delete from XK_Ip");
         }
         Assert.Contains("lbArticle", site.Browser().Get("Default.aspx"));
+    }
+
+    [Fact]
+    public void MissingDatabaseGetsConnectionMessage()
+    {
+        string db = Path.Combine(site.Root, "App_Data", "xk.db");
+        File.Move(db, db + ".away");
+        try
+        {
+            Assert.Contains("数据连接错误", site.Browser().Get("Default.aspx"));
+            Assert.False(File.Exists(db));
+        }
+        finally
+        {
+            File.Move(db + ".away", db);
+        }
     }
 }
