@@ -9,12 +9,7 @@ public class AdminTests
     private readonly Site site;
     public AdminTests(Site site) { this.site = site; }
 
-    private Browser Admin(string name = "admin", string pass = "admin888")
-    {
-        var b = site.Browser();
-        b.PostForm("manager/Login.aspx", ("name", name), ("pass", pass));
-        return b;
-    }
+    private Browser Admin(string name = "admin", string pass = "admin888") => site.Admin(name, pass);
 
     /// <summary>Clicks the link labelled <paramref name="label"/> in the grid row holding <paramref name="text"/>.</summary>
     private static string Click(Browser b, string text, string label)

@@ -12,26 +12,11 @@ public class ContentTests
     private readonly Site site;
     public ContentTests(Site site) => this.site = site;
 
-    private Browser Admin(string name = "admin")
-    {
-        var b = site.Browser();
-        b.PostForm("manager/Login.aspx", ("name", name), ("pass", "admin888"));
-        return b;
-    }
+    private Browser Admin(string name = "admin") => site.Admin(name);
 
     private string NewArticle(string title, int column, int pass = 1, int comments = 0) =>
         site.Sql($"insert into XK_Content (Title, ColumnId, ColumnName, IsPass, CommentNum) select '{title}', id, Title, {pass}, {comments} from XK_Column where id={column}; select last_insert_rowid();");
 
-    // The postback target of a grid row's LinkButton, the row found by its text.
-    private static string Target(string html, string rowText, string button)
-    {
-        foreach (Match row in Regex.Matches(html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
-        {
-            var m = Regex.Match(row.Value, "__doPostBack\\(&#39;([^&]*\\$" + button + ")&#39;");
-            if (row.Value.Contains(rowText) && m.Success) return "$" + m.Groups[1].Value;
-        }
-        throw new Exception(button + " of " + rowText + " not found in " + html);
-    }
 
     [Fact]
     public void ArticleListFiltersSearchAndPager()
@@ -125,7 +110,7 @@ public class ContentTests
         var before = Regex.Split(Counts(), "[|\n]");
         var b = Admin();
         b.Get("manager/Article.aspx");
-        b.Post(Target(b.Html, "删除测试文章", "lbDelete"));
+        b.Post(b.RowTarget("删除测试文章", "lbDelete"));
         Assert.DoesNotContain("删除测试文章", b.Html);
         Assert.Equal("0\n0", site.Sql($"select count(*) from XK_Content where id={id}; select count(*) from XK_Review where ArticleId={id};"));
         Assert.Equal($"{int.Parse(before[0]) - 1}|{int.Parse(before[1]) - 1}\n{int.Parse(before[2]) - 1}", Counts());
@@ -195,12 +180,12 @@ public class ContentTests
             Assert.Contains("评论甲", b.Get($"manager/Review.aspx?aid={id}"));
             Assert.DoesNotContain("已审核的评论。", b.Html);
 
-            b.Post(Target(b.Html, "评论甲", "lbEdit"));
+            b.Post(b.RowTarget("评论甲", "lbEdit"));
             Assert.Matches("<textarea[^>]*txtReviewContent[^>]*>\\s*评论甲</textarea>", b.Html);
             b.Post("btnSaveReview", ("txtReviewContent", "评论甲改"));
             Assert.Equal("评论甲改", site.Sql($"select Content from XK_Review where id={r1}"));
 
-            b.Post(Target(b.Html, "评论甲改", "lbDelete"));
+            b.Post(b.RowTarget("评论甲改", "lbDelete"));
             Assert.Equal("0|1", site.Sql($"select (select count(*) from XK_Review where id={r1})||'|'||CommentNum from XK_Content where id={id}"));
 
             b.Post("btnExecute", ("ddlOper", "pass"), ("chkContentId", r2));
@@ -224,7 +209,7 @@ public class ContentTests
             b.Post("Button1", ("txtTitle", "测试模板甲"), ("FCKeditor1", "<p>模板正文</p>"));
             Assert.Contains("测试模板甲", b.Html);
             Assert.Equal("<p>模板正文</p>", site.Sql("select Content from XK_ArticleTemplate where Title='测试模板甲'"));
-            b.Post(Target(b.Html, "测试模板甲", "lbEdit"));
+            b.Post(b.RowTarget("测试模板甲", "lbEdit"));
             Assert.Contains("value=\"测试模板甲\"", b.Html);
             b.Post("Button1", ("txtTitle", "测试模板乙"), ("FCKeditor1", "<p>改过</p>"));
             Assert.Equal("<p>改过</p>", site.Sql("select Content from XK_ArticleTemplate where Title='测试模板乙'"));
@@ -244,26 +229,26 @@ public class ContentTests
             b.Post("btnSave", ("txtName", "测试样式"), ("txtCss", "body{}"), ("txtHead", "<div>头</div>"), ("txtFoot", "<div>脚</div>"),
                 ("txtIndex", "首页"), ("txtList", "列表"), ("txtView", "内容"));
             string id = site.Sql("select id from XK_Template where Temp_Name='测试样式' and Page_Head='<div>头</div>' and Page_View='内容' and IsDefault=0");
-            b.Post(Target(b.Html, "<td>测试样式</td>", "LinkButton1"));
+            b.Post(b.RowTarget("<td>测试样式</td>", "LinkButton1"));
             Assert.Contains("value=\"测试样式\"", b.Html);
             b.Post("btnSave", ("txtName", "测试样式改"));
             Assert.Equal("测试样式改|<div>脚</div>", site.Sql($"select Temp_Name||'|'||Page_Foot from XK_Template where id={id}"));
 
-            b.Post(Target(b.Html, "<td>测试样式改</td>", "LinkButton4"));
+            b.Post(b.RowTarget("<td>测试样式改</td>", "LinkButton4"));
             Assert.Equal("1", site.Sql("select count(*) from XK_Template where Temp_Name='复制标准样式' and Page_Head='<div>头</div>'"));
-            b.Post(Target(b.Html, "<td>复制标准样式</td>", "LinkButton2"));
+            b.Post(b.RowTarget("<td>复制标准样式</td>", "LinkButton2"));
             Assert.Equal("0", site.Sql("select count(*) from XK_Template where Temp_Name='复制标准样式'"));
 
-            b.Post(Target(b.Html, "<td>测试样式改</td>", "LinkButton3"));
+            b.Post(b.RowTarget("<td>测试样式改</td>", "LinkButton3"));
             Assert.Equal(id, site.Sql("select id from XK_Template where IsDefault=1"));
-            b.Post(Target(b.Html, "<td>测试样式改</td>", "LinkButton2"));
+            b.Post(b.RowTarget("<td>测试样式改</td>", "LinkButton2"));
             Assert.Contains("不能删除默认模板！", b.Html);
             Assert.Equal("1", site.Sql($"select count(*) from XK_Template where id={id}"));
 
             b.Get("manager/Template.aspx");
-            b.Post(Target(b.Html, "<td>标准样式</td>", "LinkButton3"));
+            b.Post(b.RowTarget("<td>标准样式</td>", "LinkButton3"));
             Assert.Equal(seed, site.Sql("select id from XK_Template where IsDefault=1"));
-            b.Post(Target(b.Html, "<td>测试样式改</td>", "LinkButton2"));
+            b.Post(b.RowTarget("<td>测试样式改</td>", "LinkButton2"));
             Assert.Equal("0", site.Sql($"select count(*) from XK_Template where id={id}"));
         }
         finally { site.Sql($"delete from XK_Template where Temp_Name like '%测试样式%' or Temp_Name='复制标准样式'; update XK_Template set IsDefault=(id={seed});"); }

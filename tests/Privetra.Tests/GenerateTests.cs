@@ -15,12 +15,7 @@ public class GenerateTests
 
     static GenerateTests() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
-    private Browser Admin()
-    {
-        var b = site.Browser();
-        b.PostForm("manager/Login.aspx", ("name", "admin"), ("pass", "admin888"));
-        return b;
-    }
+    private Browser Admin() => site.Admin();
 
     /// <summary>A written page (GB2312): it exists and every template tag is filled.</summary>
     private string Written(params string[] path)
@@ -141,7 +136,7 @@ public class GenerateTests
         Assert.Contains("href=\"http://127.0.0.1:8080/ArticleView/", js);    // links on the site's address
         Assert.True(File.Exists(Path.Combine(site.Root, "JsFiles", "new.js")));
 
-        b.Post(Target(b.Html, "gentest.js", "LinkButton4"));
+        b.Post(b.RowTarget("gentest.js", "LinkButton4"));
         Assert.Contains("src=\"../JsFiles/gentest.js\"", b.Html);
 
         b.Get($"manager/MakeJs.aspx?action=add&id={id}");
@@ -149,21 +144,12 @@ public class GenerateTests
         b.Post("btnSave", ("txtName", "生成测试改"));
         Assert.Equal("生成测试改", site.Sql($"select Title from XK_JsFile where id={id};"));
 
-        string delete = Target(b.Html, "gentest.js", "LinkButton5");
+        string delete = b.RowTarget("gentest.js", "LinkButton5");
         Assert.Matches("onclick=\"return confirm[^>]*" + Regex.Escape(delete.Substring(1)), b.Html);
         b.Post(delete);
         Assert.Equal("", site.Sql($"select id from XK_JsFile where id={id};"));
     }
 
-    private static string Target(string html, string rowText, string button)
-    {
-        foreach (Match row in Regex.Matches(html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
-        {
-            var m = Regex.Match(row.Value, "__doPostBack\\(&#39;([^&]*\\$" + button + ")&#39;");
-            if (row.Value.Contains(rowText) && m.Success) return "$" + m.Groups[1].Value;
-        }
-        throw new Exception(button + " of " + rowText + " not found");
-    }
 
     [Fact]
     public void ReloadRecountsAndWritesMenuScripts()

@@ -50,6 +50,14 @@ public sealed class Site : IDisposable
 
     public Browser Browser() => new Browser(BaseUrl);
 
+    /// <summary>A visitor logged in to the admin area through manager/Login.aspx.</summary>
+    public Browser Admin(string name = "admin", string pass = "admin888")
+    {
+        var b = Browser();
+        b.PostForm("manager/Login.aspx", ("name", name), ("pass", pass));
+        return b;
+    }
+
     /// <summary>Runs SQL on the test copy's database with sqlite3 and returns its output.</summary>
     public string Sql(string sql)
     {
@@ -126,6 +134,18 @@ public sealed class Browser
         var response = client.PostAsync(target, new FormUrlEncodedContent(form)).Result;
         Url = response.RequestMessage.RequestUri.ToString();
         return Html = response.Content.ReadAsStringAsync().Result;
+    }
+
+    /// <summary>The postback target ("$" + id) of the LinkButton <paramref name="button"/> in the
+    /// grid row of the current page that holds <paramref name="rowText"/>.</summary>
+    public string RowTarget(string rowText, string button)
+    {
+        foreach (Match row in Regex.Matches(Html, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
+        {
+            var m = Regex.Match(row.Value, "__doPostBack\\(&#39;([^&]*\\$" + button + ")&#39;");
+            if (row.Value.Contains(rowText) && m.Success) return "$" + m.Groups[1].Value;
+        }
+        throw new Exception(button + " of " + rowText + " not found");
     }
 
     private static string Attr(string tag, string name)
