@@ -201,23 +201,21 @@ namespace Jet
         public override object Invoke(object[] a) { string s = JetDb.Str(a[0]); return s == null ? (object)DBNull.Value : (long)s.Length; }
     }
 
-    // InStr([start,] s, find): 1-based, 0 when not found, text (case-insensitive) compare as Access does.
-    [SqliteFunction(Name = "jet_instr", Arguments = -1, FuncType = FunctionType.Scalar)]
+    // InStr(start, s, find): 1-based, 0 when not found, text (case-insensitive) compare as Access does.
+    [SqliteFunction(Name = "jet_instr", Arguments = 3, FuncType = FunctionType.Scalar)]
     class InStrFn : SqliteFunction
     {
         public override object Invoke(object[] a)
         {
-            int o = a.Length >= 3 ? 1 : 0;
-            if (a.Length < 2 || (o == 1 && a[0] is DBNull)) return DBNull.Value;
-            string s = JetDb.Str(a[o]), f = JetDb.Str(a[o + 1]);
-            if (s == null || f == null) return DBNull.Value;
-            int start = o == 1 ? Convert.ToInt32(a[0]) : 1;
-            if (start < 1 || start > s.Length) return f.Length == 0 && start == s.Length + 1 ? (long)start : 0L;
+            string s = JetDb.Str(a[1]), f = JetDb.Str(a[2]);
+            if (a[0] is DBNull || s == null || f == null) return DBNull.Value;
+            int start = Convert.ToInt32(a[0]);
+            if (start < 1 || start > s.Length) return 0L;
             return (long)(s.IndexOf(f, start - 1, StringComparison.OrdinalIgnoreCase) + 1);
         }
     }
 
-    // DateDiff(interval, d1, d2) = d2 - d1 in calendar days ('d', 'y'), calendar weeks ('ww'), 7-day weeks ('w'), months ('m'), years ('yyyy').
+    // DateDiff(interval, d1, d2) = d2 - d1 in calendar days ('d'), calendar weeks ('ww'), months ('m'), years ('yyyy').
     [SqliteFunction(Name = "datediff", Arguments = 3, FuncType = FunctionType.Scalar)]
     class DateDiffFn : SqliteFunction
     {
@@ -228,8 +226,7 @@ namespace Jet
             if (!JetDb.ParseDate(a[1], out x) || !JetDb.ParseDate(a[2], out y)) return DBNull.Value;
             switch (iv)
             {
-                case "d": case "y": return (long)(y.Date - x.Date).TotalDays;
-                case "w": return (long)((y.Date - x.Date).TotalDays / 7);
+                case "d": return (long)(y.Date - x.Date).TotalDays;
                 case "ww":
                     return (long)((y.Date.AddDays(-(int)y.DayOfWeek) - x.Date.AddDays(-(int)x.DayOfWeek)).TotalDays / 7);
                 case "m": return (long)((y.Year - x.Year) * 12 + y.Month - x.Month);
