@@ -63,7 +63,7 @@ public partial class Register : BasicPage
             string strSql = "insert into [xk_User] (Reg_Name,Reg_Pass,Email,Question,Answer,sex,HomePage,QQ,ICQ,[MSN],UserName,BirtDay,ComeFrom,RegIP,[State],User_Group) values ('" + uName + "','" + uPass + "','" + uEmail + "','" + uquestion + "','" + uanswer + "'," + usex + ",'" + url + "'," + ucqq + "," + uicq + ",'" + umsn + "','" + uname + "','" + birthday + "','" + ucomefrom + "','" + this.GetUserIp() + "'," + state + ",1)";
             this.ExecuteSql(strSql);
             this.ExecuteSql("update [xk_System] set reguser=reguser+1");
-            this.ExecuteSql("update [xk_UserGroup] set UserTotal=UserTotal+1");
+            this.ExecuteSql("update [xk_UserGroup] set UserTotal=UserTotal+1 where id=1");
             this.Response.Write("<script>alert('注册成功!');window.location='default.aspx'</script>");
         }
     }

@@ -60,6 +60,10 @@ public partial class UserInfo : BasicPage
     }
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!IsValid)
+        {
+            return;
+        }
         string email = this.SafeRequest(txtEmail.Text);
         string usex = rblSex.SelectedValue;
         string url = this.SafeRequest(txtUrl.Text);

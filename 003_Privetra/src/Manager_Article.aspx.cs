@@ -238,8 +238,8 @@ namespace Privetra
             gvArticleList.DataBind();
 
             //分页
-            string[] keys = new string[] { "k", "w", "e", "d" };
-            string[] vals = new string[] { keyType, keyWord, isEdit.ToString(), sDate };
+            string[] keys = new string[] { "k", "w", "e", "d", "cid" };
+            string[] vals = new string[] { keyType, keyWord, isEdit.ToString(), sDate, cid.ToString() };
             ltContentPager.Text = PageList(pageSize, totalPage, page, keys, vals);
 
             if (ddlKeyColumn.Items.Count < 1)

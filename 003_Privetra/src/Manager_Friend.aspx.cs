@@ -57,6 +57,9 @@ namespace Privetra
             plList.Visible = false;
             plEdit.Visible = true;
             hfId.Value = id.ToString();
+            rblStata.ClearSelection();
+            rblStyle.ClearSelection();
+            ddlColumn.Items.Clear();
             try
             {
                 DataTable dt;

@@ -122,12 +122,12 @@ namespace Privetra
                 {
                     sb.Append(" checked");
                 }
-                sb.Append(">&nbsp;编辑<input type='checkbox' class='checkbox' name='power' value=\"" + dt.Rows[i][0].ToString() + "2\"");
+                sb.Append(">&nbsp;审核<input type='checkbox' class='checkbox' name='power' value=\"" + dt.Rows[i][0].ToString() + "2\"");
                 if (master_column_power.IndexOf("," + dt.Rows[i][0].ToString() + "2,") > -1)
                 {
                     sb.Append(" checked");
                 }
-                sb.Append(">&nbsp;审核<input type='checkbox' class='checkbox' name='power' value=\"" + dt.Rows[i][0].ToString() + "3\"");
+                sb.Append(">&nbsp;编辑<input type='checkbox' class='checkbox' name='power' value=\"" + dt.Rows[i][0].ToString() + "3\"");
                 if (master_column_power.IndexOf("," + dt.Rows[i][0].ToString() + "3,") > -1)
                 {
                     sb.Append(" checked");

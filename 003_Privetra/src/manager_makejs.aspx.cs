@@ -46,7 +46,7 @@ namespace Privetra
         protected void Page_Load(object sender, EventArgs e)
         {
             Admin_Nav();
-            chkPower(Session["Master_Power"].ToString(), "44,");
+            chkPower(Session["Master_Power"].ToString(), "45,");
             if (!IsPostBack)
             {
                 if (q("action") == "add")

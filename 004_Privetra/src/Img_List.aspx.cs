@@ -35,7 +35,7 @@ namespace Privetra
             list.IsTime = 0;
             list.IsPage = 1;
             list.PageIndex = pageIndex;
-            list.PageSize = 20;
+            list.PageSize = 30;
             list.ColumnId = 0;//默认(0)
             list.ListType = 2;//图片类型
             list.TitleLen = 16; //标题截取长度

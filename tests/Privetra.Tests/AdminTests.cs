@@ -127,13 +127,22 @@ public class AdminTests
         var b = Admin();
         b.Get("manager/Friend.aspx?action=add");
         Assert.Contains("<option value=\"2\">├--国内新闻</option>", b.Html);
-        b.Post("Button1", ("txtName", "测试友链"), ("txtUrl", "http://friend.example/"), ("ddlColumn", "1"), ("txtSort", "3"), ("rblStata", "1"), ("rblStyle", "0"));
-        Assert.Equal("1|3|1|0", site.Sql("select ColumnId,OrderNum,State,Style from xk_friendlink where LinkName='测试友链';"));
-        Assert.Contains("http://friend.example/", site.Browser().Get("ArticleList.aspx?id=1"));
-        Click(b, "测试友链", "编辑");
-        b.Post("Button1", ("rblStata", "0"), ("rblStyle", "1"), ("txtImg", "images/icon.gif"));
+        b.Post("Button1", ("txtName", "测试友链"), ("txtUrl", "http://friend.example/"), ("ddlColumn", "1"), ("txtSort", "3"), ("rblStata", "0"), ("rblStyle", "1"), ("txtImg", "images/icon.gif"));
+        Assert.Equal("1|3|0|1", site.Sql("select ColumnId,OrderNum,State,Style from xk_friendlink where LinkName='测试友链';"));
         Assert.Contains("未审核", b.Html);
         Assert.DoesNotContain("http://friend.example/", site.Browser().Get("ArticleList.aspx?id=1"));
+
+        // The next row's form holds that row's choices alone, and each column once.
+        Click(b, "示例网", "编辑");
+        Assert.Single(Regex.Matches(b.Html, "<input[^>]*name=\"rblStata\"[^>]*checked"));
+        Assert.Single(Regex.Matches(b.Html, "<input[^>]*name=\"rblStyle\"[^>]*checked"));
+        Assert.Single(Regex.Matches(b.Html, "├--国内新闻</option>"));
+        b.Post("Button1");
+        Assert.Equal("1|0", site.Sql("select State,Style from xk_friendlink where LinkName='示例网';"));
+
+        Click(b, "测试友链", "编辑");
+        b.Post("Button1", ("rblStata", "1"), ("rblStyle", "0"));
+        Assert.Contains("http://friend.example/", site.Browser().Get("ArticleList.aspx?id=1"));
         Click(b, "测试友链", "删除");
         Assert.Equal("0", site.Sql("select count(*) from xk_friendlink where LinkName='测试友链';"));
     }
@@ -213,12 +222,15 @@ public class AdminTests
         Click(b, "editor_t", "权限");
         Assert.Contains("name=\"admin_power\" value=\"03\"", b.Html);
         Assert.Contains("name='power' value=\"11\"", b.Html);
-        b.Post("btnSaveSetting", ("admin_power", "03,22"), ("power", "11"));
-        Assert.Equal(",03,22,|,11,", site.Sql("select Setting,Column_Setting from xk_master where Master_Name='editor_t';"));
+        Assert.Contains("审核<input type='checkbox' class='checkbox' name='power' value=\"12\"", b.Html);   // the rights Article checks
+        Assert.Contains("编辑<input type='checkbox' class='checkbox' name='power' value=\"13\"", b.Html);
+        b.Post("btnSaveSetting", ("admin_power", "03,45"), ("power", "11"));
+        Assert.Equal(",03,45,|,11,", site.Sql("select Setting,Column_Setting from xk_master where Master_Name='editor_t';"));
 
         var editor = Admin("editor_t", "ed123");
         Assert.Contains("fmain", editor.Html);
         Assert.Contains("id=\"plList\"", editor.Get("manager/Placard.aspx"));
+        Assert.Contains("lkbtnMakeAll", editor.Get("manager/MakeJs.aspx"));
         Assert.Contains("对不起，你没有访问该页面的权限", editor.Get("manager/ConfigSet.aspx"));
 
         b.Get("manager/Master.aspx");

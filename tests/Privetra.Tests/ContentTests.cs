@@ -21,7 +21,8 @@ public class ContentTests
     [Fact]
     public void ArticleListFiltersSearchAndPager()
     {
-        site.Sql("with recursive n(i) as (select 1 union all select i+1 from n where i<16) insert into XK_Content (Title, ColumnId, IsDel) select '回收测试' || i, 4, 1 from n;");
+        site.Sql("with recursive n(i) as (select 1 union all select i+1 from n where i<16) insert into XK_Content (Title, ColumnId, IsDel) select '回收测试' || i, 4, 1 from n;"
+            + "insert into XK_Content (Title, ColumnId, IsDel) values ('回收测试他栏', 1, 1);");
         NewArticle("今日待审测试", 1, pass: 0);
         NewArticle("今日已审测试", 2);
         try
@@ -29,11 +30,12 @@ public class ContentTests
             var b = Admin();
             Assert.Contains("今日已审测试", b.Get("manager/Article.aspx"));
             Assert.DoesNotContain("回收测试", b.Html);
-            Assert.Contains("回收测试16<", b.Get("manager/Article.aspx?e=3"));
+            Assert.Contains("回收测试16<", b.Get("manager/Article.aspx?e=3&cid=4"));
             Assert.DoesNotContain("今日已审测试", b.Html);
             Assert.Contains("1/2页", b.Html);
             string next = Regex.Match(b.Html, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value;
             Assert.Contains("回收测试1<", b.Get("manager/Article.aspx" + WebUtility.HtmlDecode(next)));
+            Assert.DoesNotContain("回收测试2<", b.Html);   // the column stays on page 2
             Assert.Contains("2/2页", b.Html);
             Assert.Contains("今日待审测试", b.Get("manager/Article.aspx?e=1"));
             Assert.DoesNotContain("今日已审测试", b.Html);

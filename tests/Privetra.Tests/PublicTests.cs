@@ -115,6 +115,16 @@ public class PublicTests
         Assert.Contains("ArticleView.aspx?id=3", html);
         Assert.DoesNotContain("ArticleView.aspx?id=2\"", html);
         Assert.DoesNotContain("ArticleView.aspx?id=3", b.Get("Img_List.aspx?page=2"));
+
+        // 25 more: the list and the pager count one page size, so all 26 stand on page 1 of 1.
+        site.Sql("with recursive n(i) as (select 1 union all select i+1 from n where i<25) insert into xk_content (title,columnid,isimg,img,ispass,adddate) select '图片分页' || printf('%02d', i), 3, 1, 'pic/sample.gif', 1, '2000-01-' || printf('%02d', i) || ' 08:00:00' from n;");
+        try
+        {
+            html = b.Get("Img_List.aspx");
+            Assert.Contains("图片分页01", html);
+            Assert.Contains("1/1", html);
+        }
+        finally { site.Sql("delete from xk_content where title like '图片分页%';"); }
     }
 
     [Fact]
@@ -153,6 +163,7 @@ public class PublicTests
         string html = b.Post("btnSave", ("txtName", "test"), ("txtPass", "x1"), ("txtPass2", "x1"), ("txtEmail", "test@example.com"),
             ("txtQuestion", "q"), ("txtAnswer", "a"), ("date1", ""));
         Assert.Contains("该用户名已被注册", html);
+        string totals = site.Sql("select group_concat(UserTotal) from xk_usergroup where id in (1,2);");
         Assert.Contains("该邮箱已被注册", html);
         Assert.Equal("1", site.Sql("select count(*) from xk_user where email='test@example.com';"));
 
@@ -160,6 +171,8 @@ public class PublicTests
         html = b.Post("btnSave", ("txtName", "pubreg"), ("txtPass", "reg123"), ("txtPass2", "reg123"), ("txtEmail", "pubreg@example.com"),
             ("txtQuestion", "宠物?"), ("txtAnswer", "猫"), ("rblSex", "0"), ("date1", "1995-5-6"), ("txtQq", "12345"));
         Assert.Contains("注册成功", html);
+        var t = totals.Split(',');
+        Assert.Equal((int.Parse(t[0]) + 1) + "," + t[1], site.Sql("select group_concat(UserTotal) from xk_usergroup where id in (1,2);"));
         Assert.Equal($"{Hash("reg123")}|{Hash("猫")}|0|1995-5-6|12345|1|1",
             site.Sql("select reg_pass,answer,sex,birtday,qq,state,user_group from xk_user where reg_name='pubreg';"));
         Assert.Contains("欢迎您，<span id=\"LoginBar1_lbUserName\">pubreg</span>", Login("pubreg", "reg123").Html);
@@ -174,6 +187,8 @@ public class PublicTests
         b.Get("UserInfo.aspx");
         Assert.Contains("pubinfo@example.com", b.Html);
         Assert.Contains("该邮箱已被使用", b.Post("btnSave", ("txtEmail", "test@example.com")));
+        Assert.DoesNotContain("修改成功", b.Html);
+        Assert.Equal("pubinfo@example.com", site.Sql($"select email from xk_user where id={id};"));
         b.Get("UserInfo.aspx");
         b.Post("btnSave", ("txtEmail", "info2@example.com"), ("txtUname", "小明"), ("rblSex", "0"), ("date1", "1988-8-8"));
         Assert.Contains("修改成功", b.Html);
