@@ -7,8 +7,7 @@ WEB=$(cd "${2:-$(dirname "$0")/web}" && pwd)
 RUN=$(mktemp -d /tmp/privetra.XXXXXX)
 chmod 755 "$RUN"
 [ -f "$WEB/App_Data/xk.db" ] || sqlite3 "$WEB/App_Data/xk.db" < "$WEB/App_Data/xk.sql"
-# Reload.aspx writes js/*.js but does not make the folder; the header menu script is a stand-in.
-mkdir -p "$WEB/js"
+# The header menu script is a stand-in.
 NAV=$(cd "$(dirname "$0")" && pwd)/stubs/menu/Nav.js
 cat > "$RUN/nginx.conf" <<CONF
 worker_processes 1;
@@ -33,8 +32,6 @@ http {
     location = /Js/Nav.js { alias $NAV; }
     location /Js/ { alias $WEB/js/; }
     location /Images/ { alias $WEB/images/; }
-    # Article pages sit in ArticleView/yyyy/M/d/ (zh-CN short date) but climb two levels (../../).
-    rewrite ^/ArticleView/[0-9]+/([^0-9].*)?\$ /\$1 last;
     location ~ \.(aspx|ascx|axd|ashx)\$ {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -3,9 +3,10 @@
 <!DOCTYPE html>
 <html>
 <head id="Head1" runat="server">
-    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <meta http-equiv="Content-Type" content="text/html; charset=gb2312" />
     <link href="images/site.css" type="text/css" rel="stylesheet" />
     <title></title>
+    <script type="text/javascript" src="js/common.js"></script>
 </head>
 <body>
 <form id="form1" runat="server">

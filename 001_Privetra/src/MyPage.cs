@@ -70,6 +70,21 @@ public class MyPage : System.Web.UI.Page
 		return dt.Rows.Count > 0 ? dt.Rows[0][0].ToString() : "";
 	}
 
+	/// <summary>
+	/// 点击数: 每个浏览器只计一次 (动态内容页与静态页面的脚本共用)
+	/// </summary>
+	public void AddViewNum(string id)
+	{
+		HttpCookie cookie = Request.Cookies["viewNum" + id];
+		if (cookie == null)
+		{
+			ExecuteSql("update [xk_Content] set ViewNum=ViewNum+1 where id=" + id);
+			cookie = new HttpCookie("viewNum" + id);
+			cookie["viewNum" + id] = "ok";
+			Response.Cookies.Add(cookie);
+		}
+	}
+
 	public void SetupSystemDate()
 	{
 		SysInfo = GetDataTable("select top 1 Info from [XK_System]").Rows[0][0].ToString().Split(',');
@@ -161,7 +176,7 @@ public class MyPage : System.Web.UI.Page
 		string query = "";
 		for (int i = 0; i < keys.Length; i++)
 		{
-			query += "&" + keys[i] + "=" + HttpUtility.UrlEncode(values[i]);
+			query += "&" + keys[i] + "=" + Server.UrlEncode(values[i]);
 		}
 		pageCount = pageCount < 1 ? 1 : pageCount;
 		StringBuilder sb = new StringBuilder();

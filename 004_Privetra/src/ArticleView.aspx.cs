@@ -44,14 +44,7 @@ namespace Privetra
                     Response.Redirect("ArticleView/" + System.Convert.ToDateTime(dt.Rows[0][12].ToString()).ToShortDateString() + "/Article_View_" + base.q("id") + ".Htm");
                 }
                 // 点击数
-                HttpCookie cookie = Request.Cookies["viewNum" + base.q("id")];
-                if (cookie == null)
-                {
-                    base.ExecuteSql("update [xk_Content] set ViewNum=ViewNum+1 where id=" + id);
-                    cookie = new HttpCookie("viewNum" + base.q("id"));
-                    cookie["viewNum" + base.q("id")] = "ok";
-                    Response.Cookies.Add(cookie);
-                }
+                base.AddViewNum(id);
 
                 if (dt.Rows[0][7].ToString() == "1")
                 {

@@ -13,8 +13,6 @@ public class GenerateTests
     private readonly Site site;
     public GenerateTests(Site site) => this.site = site;
 
-    static GenerateTests() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-
     private Browser Admin() => site.Admin();
 
     /// <summary>A written page (GB2312): it exists and every template tag is filled.</summary>
@@ -22,7 +20,7 @@ public class GenerateTests
     {
         string file = Path.Combine(site.Root, Path.Combine(path));
         Assert.True(File.Exists(file), file);
-        string html = File.ReadAllText(file, Encoding.GetEncoding("GB2312"));
+        string html = File.ReadAllText(file, Browser.Gb);
         Assert.DoesNotContain("{$", html);
         return html;
     }
@@ -45,7 +43,7 @@ public class GenerateTests
         Assert.Contains("你最喜欢哪类文章？", html);                           // vote
         Assert.Contains("loginBarName", html);                              // login bar
         Assert.Matches("栏目：\\d+<br>文章：\\d+", html);                      // statistics
-        Assert.Contains("ArticleView/2026/12/1/Article_View_1.Htm", html);  // GetArticleList
+        Assert.Contains("ArticleView/2026-12-1/Article_View_1.Htm", html);  // GetArticleList
         Assert.Contains("<a href=\"ArticleList/Article_4_AddDate_Desc_1.Htm\">专题</a>", html); // DisList
         Assert.Contains("XkArticle V2.0", html);                            // footer
     }
@@ -73,7 +71,7 @@ public class GenerateTests
             Assert.Contains("../ArticleList/Article_2_AddDate_Desc_1.Htm", seed);   // child tree
             Assert.Contains("../Images/icon2.gif", seed);
             Assert.Contains(">Privetra</a>", seed);                               // friend links
-            Assert.Contains("../ArticleView/2026/12/1/Article_View_1.Htm", seed);
+            Assert.Contains("../ArticleView/2026-12-1/Article_View_1.Htm", seed);
             Assert.Contains("暂无任何内容", Written("ArticleList", $"Article_{id[1]}_AddDate_Desc_1.Htm"));
             Assert.Contains("content=\"0;URL=http://www.example.com/\"", Written("ArticleList", $"Article_{id[2]}_Title_Asc_1.Htm"));
         }
@@ -93,29 +91,56 @@ public class GenerateTests
             var b = Admin();
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
             Make(b, "MakeView.aspx", "btnDate", ("date1", "2026-12-02"), ("date2", "2026-12-04"));
-            Assert.Contains("国内新闻示例", Written("ArticleView", "2026", "12", "2", "Article_View_2.Htm"));
-            Assert.Contains("图片文章示例", Written("ArticleView", "2026", "12", "3", "Article_View_3.Htm"));
-            Assert.False(Directory.Exists(Path.Combine(dir, "2026", "12", "1")));
+            Assert.Contains("国内新闻示例", Written("ArticleView", "2026-12-2", "Article_View_2.Htm"));
+            Assert.Contains("图片文章示例", Written("ArticleView", "2026-12-3", "Article_View_3.Htm"));
+            Assert.False(Directory.Exists(Path.Combine(dir, "2026-12-1")));
 
             b.Get("manager/MakeView.aspx?action=one&id=1");
             Assert.Matches("name=\"txtId1\"[^>]*value=\"1\"|value=\"1\"[^>]*name=\"txtId1\"", b.Html);
             b.Post("btnId", ("txtId2", "1"));
-            string view = Written("ArticleView", "2026", "12", "1", "Article_View_1.Htm");
+            string view = Written("ArticleView", "2026-12-1", "Article_View_1.Htm");
             Assert.Contains("<h2>欢迎访问Privetra文章站</h2>", view);
             Assert.Contains("../../MemberCorpus.aspx?name=本站编辑", view);
             Assert.Contains("<a href=\"http://127.0.0.1:8080/\" target=\"_blank\">Privetra</a>文章站开通了", view); // friend-link name
-            Assert.Contains($"../../ArticleView/2001/1/2/Article_View_{related}.Htm", view);                     // related by keyword
+            Assert.Contains($"../../ArticleView/2001-1-2/Article_View_{related}.Htm", view);                     // related by keyword
             Assert.Contains("../../pic/article_ontop.gif", view);
 
             Directory.Delete(dir, true);
             Make(b, "MakeView.aspx", "btnColumn", ("ddlColumn", "00010001"));
-            Written("ArticleView", "2026", "12", "2", "Article_View_2.Htm");
-            Assert.False(Directory.Exists(Path.Combine(dir, "2026", "12", "3")));
+            Written("ArticleView", "2026-12-2", "Article_View_2.Htm");
+            Assert.False(Directory.Exists(Path.Combine(dir, "2026-12-3")));
         }
         finally
         {
             site.Sql($"delete from XK_Content where id={related};");
         }
+    }
+
+    /// <summary>default.htm, a column page and two article pages: each link into the site answers, the
+    /// article pages lie one date folder down, and the author's Chinese name reaches MemberCorpus.</summary>
+    [Fact]
+    public void StaticPagesLinkIntoTheSite()
+    {
+        var b = Admin();
+        Make(b, "MakeIndex.aspx", "Button1");
+        Make(b, "MakeList.aspx", "Button1", ("ddlColumn", "0"), ("selType", "1,2,3,4,5,6,7,8"));
+        Make(b, "MakeView.aspx", "btnId", ("txtId1", "1"), ("txtId2", ""));
+        var v = site.Browser();
+        v.Get("default.htm");
+        foreach (string next in new[] { "ArticleList/Article_1_", "ArticleView/", "ArticleView/" })
+        {
+            string page = v.Url, html = v.Html, follow = null;
+            foreach (Match m in Regex.Matches(html, "(?:href|src)=\"([^\"#:]+)\""))
+            {
+                string url = new Uri(new Uri(page), m.Groups[1].Value).ToString();
+                v.Get(url);
+                Assert.True(v.Status == System.Net.HttpStatusCode.OK, url + " from " + page);
+                if (url.Contains("MemberCorpus.aspx?name=")) Assert.Contains("欢迎访问Privetra文章站", v.Html);
+                if (url.Contains(next) && url != page) follow ??= url;
+            }
+            v.Get(follow);
+        }
+        Assert.Matches("/ArticleView/\\d{4}-\\d{1,2}-\\d{1,2}/Article_View_\\d+\\.Htm$", v.Url);
     }
 
     [Fact]
@@ -200,7 +225,7 @@ public class GenerateTests
             Assert.EndsWith("/ArticleList/Article_1_AddDate_Desc_1.Htm", v.Url);
             Assert.Contains("charset=gb2312", v.Html);
             v.Get("ArticleView.aspx?id=1");
-            Assert.EndsWith("/ArticleView/2026/12/1/Article_View_1.Htm", v.Url);
+            Assert.EndsWith("/ArticleView/2026-12-1/Article_View_1.Htm", v.Url);
             Assert.Contains("charset=gb2312", v.Html);
         }
         finally

@@ -106,6 +106,27 @@ public class PublicTests
         Assert.Contains("参数错误", b.Get("ArticleView.aspx?id=999"));
     }
 
+    /// <summary>Ajax.aspx, which the script of the generated pages calls.</summary>
+    [Fact]
+    public void StaticPageServerCountsViewsOncePerBrowserAndLogsMemberInAndOut()
+    {
+        var b = site.Browser();
+        string views = site.Sql("select viewnum from xk_content where id=2;");
+        Assert.Equal(views, b.Get("Ajax.aspx?action=view&id=2"));
+        b.Get("Ajax.aspx?action=view&id=2");
+        site.Browser().Get("Ajax.aspx?action=view&id=2");
+        Assert.Equal(int.Parse(views) + 2, int.Parse(site.Sql("select viewnum from xk_content where id=2;")));
+        Assert.Equal(site.Sql("select commentnum from xk_content where id=1;"), b.Get("Ajax.aspx?action=comment&id=1"));
+
+        Assert.Equal("密码错误", b.PostForm("Ajax.aspx?action=login&x=2", ("name", "test"), ("pass", "wrong")));
+        Assert.Equal("", b.Get("Ajax.aspx?action=bar&x=0"));
+        Assert.Contains("欢迎您，test（注册会员）</li><li><a href=\"../../UserInfo.aspx\">", b.PostForm("Ajax.aspx?action=login&x=2", ("name", "test"), ("pass", "test123")));
+        Assert.Contains("<a href=\"UserInfo.aspx\">", b.Get("Ajax.aspx?action=bar&x=0"));
+        Assert.Contains("LoginBar1_lbUserName", b.Get("Default.aspx"));   // the same session as the dynamic login bar
+        b.Get("Ajax.aspx?action=logout");
+        Assert.Equal("", b.Get("Ajax.aspx?action=bar&x=0"));
+    }
+
     [Fact]
     public void ImageListShowsImageArticlesPaged()
     {

@@ -6,8 +6,10 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Web;
 using Xunit;
 
 namespace Privetra.Tests;
@@ -77,33 +79,53 @@ public sealed class Site : IDisposable
     }
 }
 
-/// <summary>One visitor: keeps cookies and posts Web Forms pages back.</summary>
+/// <summary>One visitor: keeps cookies and posts Web Forms pages back; speaks GB2312 as the site does.</summary>
 public sealed class Browser
 {
+    public static readonly Encoding Gb;
+    static Browser()
+    {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        Gb = Encoding.GetEncoding("GB2312");
+    }
+
     private readonly HttpClient client;
     public string Html = "";
     public string Url = "";
+    public HttpStatusCode Status;
 
     public Browser(string baseUrl)
     {
         client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(baseUrl) };
     }
 
-    public string Get(string url)
-    {
-        var response = client.GetAsync(url).Result;
-        Url = response.RequestMessage.RequestUri.ToString();
-        return Html = response.Content.ReadAsStringAsync().Result;
-    }
+    /// <summary>Non-ASCII text in the url is sent GB2312-encoded, as a browser sends a link of a GB2312 page.</summary>
+    public string Get(string url) =>
+        Read(client.GetAsync(Regex.Replace(url, "[^\\x00-\\x7F]+", m => HttpUtility.UrlEncode(m.Value, Gb))).Result);
 
     /// <summary>Posts a plain form (no Web Forms fields) to the url.</summary>
     public string PostForm(string url, params (string, string)[] fields)
     {
         var form = new Dictionary<string, string>();
         foreach (var (k, v) in fields) form[k] = v;
-        var response = client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+        return Read(client.PostAsync(url, Form(form)).Result);
+    }
+
+    /// <summary>The form GB2312-encoded, with no charset named (the site then reads it as GB2312).</summary>
+    private static ByteArrayContent Form(Dictionary<string, string> form)
+    {
+        var content = new ByteArrayContent(Encoding.ASCII.GetBytes(string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key, Gb) + "=" + HttpUtility.UrlEncode(f.Value, Gb)))));
+        content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+        return content;
+    }
+
+    /// <summary>The body as text: UTF-8 after a byte-order mark (script files), else GB2312.</summary>
+    private string Read(HttpResponseMessage response)
+    {
         Url = response.RequestMessage.RequestUri.ToString();
-        return Html = response.Content.ReadAsStringAsync().Result;
+        Status = response.StatusCode;
+        var body = response.Content.ReadAsByteArrayAsync().Result;
+        return Html = body.Length > 2 && body[0] == 0xEF && body[1] == 0xBB && body[2] == 0xBF ? Encoding.UTF8.GetString(body, 3, body.Length - 3) : Gb.GetString(body);
     }
 
     /// <summary>Posts the current page's form back with its hidden fields, the given fields and
@@ -131,9 +153,7 @@ public sealed class Browser
         else form[button] = "x";
         string action = Attr(Regex.Match(Html, "<form[^>]*>").Value, "action") ?? "";
         var target = new Uri(new Uri(Url), WebUtility.HtmlDecode(action));
-        var response = client.PostAsync(target, new FormUrlEncodedContent(form)).Result;
-        Url = response.RequestMessage.RequestUri.ToString();
-        return Html = response.Content.ReadAsStringAsync().Result;
+        return Read(client.PostAsync(target, Form(form)).Result);
     }
 
     /// <summary>The postback target ("$" + id) of the LinkButton <paramref name="button"/> in the

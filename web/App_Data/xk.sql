@@ -167,6 +167,7 @@ a{color:#036;text-decoration:none}
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=gb2312">
 <title>{$PageTitle$}</title>
+<script type="text/javascript" src="/js/common.js"></script>
 <style type="text/css">{$PageCSS$}</style>
 </head>
 <body>

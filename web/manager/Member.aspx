@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Privetra.Manager_Member" %>
 <html>
-<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>用户管理</title></head>
+<head><meta http-equiv="Content-Type" content="text/html; charset=gb2312" /><title>用户管理</title></head>
 <body>
 <form id="form1" runat="server">
 <asp:Panel ID="plList" runat="server">

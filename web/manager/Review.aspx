@@ -2,7 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head id="Head1" runat="server">
-    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <meta http-equiv="Content-Type" content="text/html; charset=gb2312" />
     <title>评论管理</title>
 </head>
 <body>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Privetra.Manager_UserList" %>
 <html>
-<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>用户组会员</title></head>
+<head><meta http-equiv="Content-Type" content="text/html; charset=gb2312" /><title>用户组会员</title></head>
 <body>
 <form id="form1" runat="server">
 <table width="98%" cellpadding="3" cellspacing="1" align="center" class="tableBorder">

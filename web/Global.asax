@@ -1,0 +1,1 @@
+<%@ Application Inherits="Privetra.Global" Language="C#" %>
