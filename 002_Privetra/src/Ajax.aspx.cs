@@ -11,21 +11,20 @@ namespace Privetra
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string id = IsNumeric(q("id")) ? q("id") : "0";
-            DataTable dt = GetDataTable("select ViewNum,CommentNum from [xk_Content] where id=? and IsPass=1 and IsDel=0", id);
             switch (q("action"))
             {
                 case "view":
-                    if (dt.Rows.Count > 0)
-                    {
-                        AddViewNum(id);
-                        Response.Write(dt.Rows[0][0].ToString());
-                    }
-                    break;
                 case "comment":
+                    string id = IsNumeric(q("id")) ? q("id") : "0";
+                    bool view = q("action") == "view";
+                    DataTable dt = GetDataTable("select ViewNum,CommentNum from [xk_Content] where id=? and IsPass=1 and IsDel=0", id);
                     if (dt.Rows.Count > 0)
                     {
-                        Response.Write(dt.Rows[0][1].ToString());
+                        if (view)
+                        {
+                            AddViewNum(id);
+                        }
+                        Response.Write(dt.Rows[0][view ? 0 : 1].ToString());
                     }
                     break;
                 case "login":
