@@ -213,7 +213,15 @@ public class MyPage : System.Web.UI.Page
 
 	public string GetColumnFriend(string columnId)
 	{
-		DataTable dt = GetDataTable("select LinkName,LinkURL,LinkInfo,LinkImgPath,Style from [XK_FriendLink] where ColumnId=? and State=1 order by Style,OrderNum desc", Convert.ToInt32(columnId));
+		return FriendLinks("ColumnId=? and State=1", Convert.ToInt32(columnId));
+	}
+
+	/// <summary>
+	/// 友情链接: 文字链接(Style=0)在前, 图片链接(Style=1)在后
+	/// </summary>
+	public string FriendLinks(string where, params object[] values)
+	{
+		DataTable dt = GetDataTable("select LinkName,LinkURL,LinkInfo,LinkImgPath,Style from [XK_FriendLink] where " + where + " order by Style,OrderNum desc", values);
 		StringBuilder sb = new StringBuilder();
 		foreach (DataRow row in dt.Rows)
 		{

@@ -275,4 +275,20 @@ public class PublicTests
             Assert.StartsWith("GIF89a", Encoding.ASCII.GetString(client.GetByteArrayAsync(gif).Result));
         Assert.Contains("#footer", client.GetStringAsync("images/site.css").Result);
     }
+
+    [Fact]
+    public void MoreLinkListsApprovedLinksOnly()
+    {
+        site.Sql("insert into xk_friendlink (LinkName,LinkURL,LinkImgPath,ColumnId,State,Style) values ('更多图片链接','http://pass.example/','images/icon.gif',1,1,1),('更多未审链接','http://wait.example/','',0,0,0);");
+        try
+        {
+            var b = site.Browser();
+            Assert.Contains("href=\"morelink.aspx\">友情连接</a>", b.Get("Default.aspx"));
+            string html = b.Get("morelink.aspx");
+            Assert.Contains(">示例网</a>", html);
+            Assert.Contains("<a href=\"http://pass.example/\" target=\"_blank\" title=\"\"><img src=\"images/icon.gif\" alt=\"更多图片链接\"", html);
+            Assert.DoesNotContain("http://wait.example/", html);
+        }
+        finally { site.Sql("delete from xk_friendlink where LinkName in ('更多图片链接','更多未审链接');"); }
+    }
 }
