@@ -244,4 +244,32 @@ public class AdminTests
         Click(b, "editor_t", "删除");
         Assert.Equal("0", site.Sql("select count(*) from xk_master where Master_Name='editor_t';"));
     }
+
+    [Fact]
+    public void ColumnAddedUnderAnotherAndRefusedDeleteWithArticles()
+    {
+        var b = Admin();
+        b.Get("manager/Column.aspx?action=add");
+        b.Post("Button1", ("txtTitle", "测试三级栏目"), ("ddlParent", "00010001"), ("rblStyle", "1"));
+        string id = site.Sql("select id from xk_column where title='测试三级栏目';");
+        try
+        {
+            Assert.Equal("000100010001|1", site.Sql("select Code,StyleId from xk_column where id=" + id + ";"));
+            Assert.Contains("<option value=\"" + id + "\">├----测试三级栏目</option>", b.Get("manager/Article.aspx?action=add"));
+            string list = site.Browser().Get("ArticleList.aspx?id=" + id);
+            Assert.Contains("测试三级栏目 - Privetra文章站", list);
+            Assert.Contains("<a href='ArticleList.aspx?id=" + id + "'", list);
+
+            site.Sql("insert into xk_content (title,columnid,columncode,ispass) values ('栏目删除测试'," + id + ",'000100010001',1);");
+            b.Get("manager/Column.aspx");
+            Click(b, "测试三级栏目", "删除");
+            Assert.Contains("该栏目下还有下级栏目或文章，不能删除", b.Html);
+            Assert.Equal("1", site.Sql("select count(*) from xk_column where id=" + id + ";"));
+            site.Sql("delete from xk_content where columnid=" + id + ";");
+            b.Get("manager/Column.aspx");
+            Click(b, "测试三级栏目", "删除");
+            Assert.Equal("0", site.Sql("select count(*) from xk_column where id=" + id + ";"));
+        }
+        finally { site.Sql("delete from xk_content where columnid=" + id + "; delete from xk_column where id=" + id + ";"); }
+    }
 }
