@@ -272,4 +272,21 @@ public class AdminTests
         }
         finally { site.Sql("delete from xk_content where columnid=" + id + "; delete from xk_column where id=" + id + ";"); }
     }
+
+    [Fact]
+    public void VoteAddedShowsOnHomePageAndKeepsCounts()
+    {
+        var b = Admin();
+        b.Get("manager/Vote.aspx?action=add");
+        b.Post("Button1", ("txtTitle", "测试调查"), ("txtItems", "选项甲\r\n选项乙"));
+        string home = site.Browser().Get("Default.aspx");
+        Assert.Contains("测试调查", home);
+        Assert.Contains("选项乙 (0)", home);
+        site.Sql("update xk_vote set VoteNum='5|3' where Title='测试调查';");
+        Click(b, "测试调查", "编辑");
+        b.Post("Button1", ("txtItems", "选项甲\r\n选项丙"));
+        Assert.Equal("选项甲|选项丙|5|0", site.Sql("select VoteItem,VoteNum from xk_vote where Title='测试调查';"));
+        Click(b, "测试调查", "删除");
+        Assert.Equal("0", site.Sql("select count(*) from xk_vote where Title='测试调查';"));
+    }
 }
