@@ -244,4 +244,51 @@ public class AdminTests
         Click(b, "editor_t", "删除");
         Assert.Equal("0", site.Sql("select count(*) from xk_master where Master_Name='editor_t';"));
     }
+
+    [Fact]
+    public void ColumnAddedUnderAnotherAndRefusedDeleteWithArticles()
+    {
+        var b = Admin();
+        b.Get("manager/Column.aspx?action=add");
+        b.Post("Button1", ("txtTitle", "测试三级栏目"), ("ddlParent", "00010001"), ("rblStyle", "1"));
+        string id = site.Sql("select id from xk_column where title='测试三级栏目';");
+        try
+        {
+            Assert.Equal("000100010001|1", site.Sql("select Code,StyleId from xk_column where id=" + id + ";"));
+            Click(b, "测试三级栏目", "编辑");
+            Assert.Single(Regex.Matches(b.Html, "├--国内新闻</option>"));   // the parent list is filled once
+            Assert.Contains("<option value=\"" + id + "\">├----测试三级栏目</option>", b.Get("manager/Article.aspx?action=add"));
+            string list = site.Browser().Get("ArticleList.aspx?id=" + id);
+            Assert.Contains("测试三级栏目 - Privetra文章站", list);
+            Assert.Contains("<a href='ArticleList.aspx?id=" + id + "'", list);
+
+            site.Sql("insert into xk_content (title,columnid,columncode,ispass) values ('栏目删除测试'," + id + ",'000100010001',1);");
+            b.Get("manager/Column.aspx");
+            Click(b, "测试三级栏目", "删除");
+            Assert.Contains("该栏目下还有下级栏目或文章，不能删除", b.Html);
+            Assert.Equal("1", site.Sql("select count(*) from xk_column where id=" + id + ";"));
+            site.Sql("delete from xk_content where columnid=" + id + ";");
+            b.Get("manager/Column.aspx");
+            Click(b, "测试三级栏目", "删除");
+            Assert.Equal("0", site.Sql("select count(*) from xk_column where id=" + id + ";"));
+        }
+        finally { site.Sql("delete from xk_content where columnid=" + id + "; delete from xk_column where id=" + id + ";"); }
+    }
+
+    [Fact]
+    public void VoteAddedShowsOnHomePageAndKeepsCounts()
+    {
+        var b = Admin();
+        b.Get("manager/Vote.aspx?action=add");
+        b.Post("Button1", ("txtTitle", "测试调查"), ("txtItems", "选项甲\r\n选项乙"));
+        string home = site.Browser().Get("Default.aspx");
+        Assert.Contains("测试调查", home);
+        Assert.Contains("选项乙 (0)", home);
+        site.Sql("update xk_vote set VoteNum='5|3' where Title='测试调查';");
+        Click(b, "测试调查", "编辑");
+        b.Post("Button1", ("txtItems", "选项甲\r\n选项丙"));
+        Assert.Equal("选项甲|选项丙|5|0", site.Sql("select VoteItem,VoteNum from xk_vote where Title='测试调查';"));
+        Click(b, "测试调查", "删除");
+        Assert.Equal("0", site.Sql("select count(*) from xk_vote where Title='测试调查';"));
+    }
 }
