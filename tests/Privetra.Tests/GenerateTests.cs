@@ -37,6 +37,7 @@ public class GenerateTests
         var b = Admin();
         Assert.Contains("setPgb('pgbMain',", Make(b, "MakeIndex.aspx", "Button1"));
         string html = Written("default.htm");
+        Assert.StartsWith("<!DOCTYPE html>", html);                         // standards mode: block tables fit their content
         Assert.Contains("charset=gb2312", html);
         Assert.Contains("<meta name=\"keywords\" content=\"文章,资讯\">", html);
         Assert.Contains("本站开通", html);                                    // placards

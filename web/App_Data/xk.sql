@@ -161,9 +161,11 @@ a{color:#036;text-decoration:none}
 .box{border:1px solid #ccc;margin:4px 0;padding:4px}
 .title{font-weight:bold;background:#ddd;padding:2px}
 .titlenav{background:#369}
-#loginBarContent{list-style:none;padding:0}
+#loginBarContent{list-style:none;padding:0;overflow:hidden}
+#loginBarName,#loginBarPass{width:100px}
 #loginBarContent li{float:left}',
-'<html>
+'<!DOCTYPE html>
+<html>
 <head>
 <meta http-equiv="Content-Type" content="text/html; charset=gb2312">
 <title>{$PageTitle$}</title>
