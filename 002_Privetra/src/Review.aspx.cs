@@ -31,8 +31,8 @@ public partial class Review : BasicPage
         }
         for (int i = 0; i < dt.Rows.Count; i++)
         {
-            this.ltContent.Text += "<li style=\"padding-left: 10px;background-color:#eee;line-height:22px;\"> 发言人:" + dt.Rows[i][0].ToString() + "&nbsp;&nbsp;&nbsp;&nbsp;发言时间: " + dt.Rows[i][1].ToString() + "</li>";
-            this.ltContent.Text += "<li style=\"margin-left: 30px; margin-right: 20px;line-height:22px;\">" + dt.Rows[i][2].ToString() + "</li>";
+            this.ltContent.Text += "<li style=\"padding-left: 10px;background-color:#eee;line-height:22px;\"> 发言人:" + HttpUtility.HtmlEncode(dt.Rows[i][0].ToString()) + "&nbsp;&nbsp;&nbsp;&nbsp;发言时间: " + dt.Rows[i][1].ToString() + "</li>";
+            this.ltContent.Text += "<li style=\"margin-left: 30px; margin-right: 20px;line-height:22px;\">" + HttpUtility.HtmlEncode(dt.Rows[i][2].ToString()) + "</li>";
         }
     }
 }

@@ -21,7 +21,7 @@ public partial class Search : BasicPage
         int Page = 1;
         if (this.q("page") != "")
         {
-            Page = Convert.ToInt32(this.q("page"));
+            int.TryParse(this.q("page"), out Page);
         }
         Page = Page < 1 ? 1 : Page;
         if (Page > 1)
@@ -61,7 +61,7 @@ public partial class Search : BasicPage
             wSql += " and " + t + " like '%" + keys.Replace("'", "''") + "%' ";
         }
         fSql += wSql;
-        max = Convert.ToInt32(this.GetValueByKey("count(id)", "xk_Content", "id>0" + wSql));
+        max = Convert.ToInt32(this.GetValueByKey("count(id)", "xk_Content", "isdel=0 and ispass=1" + wSql));
         total = max % size == 0 ? max / size : (max / size) + 1;
         page = page > total ? total : page;
         if (page > 1)

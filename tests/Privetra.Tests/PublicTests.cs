@@ -280,6 +280,14 @@ public class PublicTests
         Assert.DoesNotContain("待审核的评论。", html);
         Assert.Contains("暂无评论!", b.Get("Review.aspx?id=2"));
         Assert.Contains("文章不存在", b.Get("Review.aspx?id=999"));
+        site.Sql("insert into XK_Review (ArticleId, UserName, Content, IsPass) values (2, '<b>访客</b>', '<i>标记</i>', 1);");
+        try
+        {
+            html = b.Get("Review.aspx?id=2");
+            Assert.Contains("&lt;b&gt;访客&lt;/b&gt;", html);
+            Assert.Contains("&lt;i&gt;标记&lt;/i&gt;", html);
+        }
+        finally { site.Sql("delete from XK_Review where ArticleId=2;"); }
 
         html = b.Get("ViewPlacard.aspx?id=" + site.Sql("select min(id) from xk_placard;"));
         Assert.Contains("本站开通 (", html);
