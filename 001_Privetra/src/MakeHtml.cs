@@ -172,10 +172,10 @@ public class MakeHtml:Admin
 		int iDicLen=1;
 		int FindPosition=0;
 		
-		while ((iDicLen>0))
+		while ((iDicLen>=0))
 		{
 			iDicLen=PageStr.IndexOf("{$GetArticleList(");
-			if( iDicLen>0)
+			if( iDicLen>=0)
 			{
 				FindPosition=iDicLen;//查找位置
 
@@ -496,10 +496,10 @@ public class MakeHtml:Admin
 	public string ShowFlashImg(DataTable dt,int TitleLen,int tWidth,int tHeight)
 	{
 		string js="";
-		string newsUrl="";
+		string newsUrl="''";
 
-		string newsTxt="";
-		string newsLink="";
+		string newsTxt="''";
+		string newsLink="''";
 		int JsNum=0;
 
 		for(int i=0;i<dt.Rows.Count;i++)
@@ -551,7 +551,7 @@ public class MakeHtml:Admin
 		return js;
 	}
 
-	private static string ScriptText(string s)
+	internal static string ScriptText(string s)
 	{
 		// HTML-encodes first, then escapes for a single-quoted JS string. The backslash is escaped
 		// first so the backslashes added for quotes and newlines are not doubled.

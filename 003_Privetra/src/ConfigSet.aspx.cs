@@ -101,7 +101,7 @@ namespace Privetra
             string source = this.txtSource.Text;
             if (source.Length > 1)
             {
-                if (source.Substring(source.Length - 2, 1) == ";")
+                if (source.Substring(source.Length - 1, 1) == ";")
                 {
                     source = source.Substring(0, source.Length - 1);
                 }
@@ -109,17 +109,17 @@ namespace Privetra
             string badWord = this.txtBadWord.Text;
             if (badWord.Length > 1)
             {
-                if (badWord.Substring(badWord.Length - 2, 1) == ";")
+                if (badWord.Substring(badWord.Length - 1, 1) == ";")
                 {
                     badWord = badWord.Substring(0, badWord.Length - 1);
                 }
             }
             string infoRow = "";
-            infoRow += (this.txtName.Text + "," + this.rblOpen.SelectedItem.Value + "," + this.txtMessage.Text + ",");
+            infoRow += (this.txtName.Text.Replace(',', '，') + "," + this.rblOpen.SelectedItem.Value + "," + this.txtMessage.Text.Replace(',', '，') + ",");
             infoRow += (this.rblClose.SelectedItem.Value + "," + this.txtOpenTime.Text + "," + this.rblOnline.SelectedItem.Value + "," + this.txtOnline.Text + ",");
             infoRow += (this.rblReg.SelectedItem.Value + "," + this.rblEmail.SelectedItem.Value + "," + this.rblAdmin.SelectedItem.Value + "," + this.txtPageCount.Text + "," + url + ",");
             infoRow += (this.txtMail.Text + "," + this.txtMailName.Text + "," + this.txtMailPass.Text + "," + this.txtMailSmtp.Text + ",");
-            infoRow += (this.txtKeys.Text + "," + this.txtDescription.Text.Replace(',', '，') + "," + this.rblSkin.SelectedItem.Value + "," + this.rblReview.SelectedItem.Value);
+            infoRow += (this.txtKeys.Text.Replace(',', '，') + "," + this.txtDescription.Text.Replace(',', '，') + "," + this.rblSkin.SelectedItem.Value + "," + this.rblReview.SelectedItem.Value);
             base.ExecuteSql("update [XK_System] set [info]='" + base.SafeRequest(infoRow) + "',Source='" + base.SafeRequest(source) + "',BadWord='" + base.SafeRequest(badWord) + "'");
             base.SetupSystemDate();
             this.Panel1.Visible = false;

@@ -420,16 +420,16 @@ namespace Privetra
 
             if (id <= 0)
             {
-                chkPower(Session["Master_Colnum_Power"].ToString(), "," + columnid + "1");
+                chkPower(Session["Master_Colnum_Power"].ToString(), "," + columnid + "1,");
                 ExecuteSql("insert into [Xk_Content] (title,author,content,keyword,columnid,columnName,columnCode,tcolor,isimg,img,istop,isdis,outurl,isout,ispass,source,sourceurl,summary,[Byte]) values ('" + Title + "','" + Author + "','" + Content + "','" + keyword + "'," + columnid + ",'" + columnName + "','" + columnCode + "'," + tcolor + "," + isImg + ",'" + img + "'," + Top + "," + isDis + ",'" + outUrl + "'," + isOut + "," + isEdit + ",'" + sName + "','" + sUrl + "','" + summary + "'," + Content.Length.ToString() + ")");
                 ExecuteSql ("UPDATE XK_System SET TopicNum=TopicNum+1");
                 ExecuteSql("update XK_Column set countnum=countnum+1 where id=" + columnid);
-                vid = Convert.ToInt32(GetValueByKey("id", "Xk_Content", "title='" + Title + "' and [byte]=" + Content.Length.ToString()));
+                vid = Convert.ToInt32(GetValueByKey("id", "Xk_Content", "title='" + Title + "' and [byte]=" + Content.Length.ToString() + " order by id desc"));
                 
             }
             else
             {
-                chkPower(Session["Master_Colnum_Power"].ToString(), "," + columnid + "3");
+                chkPower(Session["Master_Colnum_Power"].ToString(), "," + columnid + "3,");
 
                 string sColumnid = GetValueByKey("columnid", "xk_content", "id=" + id);
 
@@ -487,7 +487,7 @@ namespace Privetra
                 cid = dt.Rows[0][0].ToString();
                 uid = dt.Rows[0][1].ToString();
             }
-            chkPower(Session["Master_Colnum_Power"].ToString(), "," + cid + "4");
+            chkPower(Session["Master_Colnum_Power"].ToString(), "," + cid + "4,");
             //用户文章总数-1
             ExecuteSql("UpDate [XK_User] Set PostTotal=PostTotal-1 Where [Id]=" + uid);            
             //文章总数-1,评论数减去该文章评论数

@@ -224,7 +224,7 @@ namespace Privetra
                     // Prefix match on the column code takes in articles from every descendant
                     // column, not only this one.
                     string sqlwh = " ColumnCode like '" + dt.Rows[0][2].ToString() + "%' and ispass=1 and isdel=0";//条件
-                    string sqlOrderBy=" order by "+Field+" "+Order;
+                    string sqlOrderBy=" order by "+Field+" "+Order+",[ID] "+Order;
                     i = Convert.ToInt32(GetValueByKey("count(id)", "xk_content", sqlwh));
                     sqlwh = "from [xk_Content] where " + sqlwh;
                     // Ceiling division: for example, 45 articles with 20 per page give 3 pages.
@@ -241,7 +241,7 @@ namespace Privetra
                             string sql= "select top " + iPageSize + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary " + sqlwh;
                             // The query pages with TOP and NOT IN. Page j skips the first
                             // iPageSize*(j-1) ids in the same order, so for example page 3 at 20
-                            // per page skips 40. Both orderings must stay the same, or pages
+                            // per page skips 40. Both orderings must stay the same, with [ID] breaking ties, or pages
                             // overlap or lose rows.
                             if (j == 1)
                                 sql += sqlOrderBy;

@@ -79,6 +79,7 @@ public partial class Manager_Member : Admin
         if (id > 0)
         {
             dt = GetDataTable("select reg_name,question,sex,email,regtime,login,[username],birtday,user_group,state from [xk_user] where id=" + id.ToString());
+            if (dt.Rows.Count < 1) return;
             lblName.Text = dt.Rows[0][0].ToString();
             lblQuestion.Text = dt.Rows[0][1].ToString();
             lblEmail.Text = dt.Rows[0][3].ToString();
@@ -98,7 +99,7 @@ public partial class Manager_Member : Admin
     protected void gvList_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         gvList.PageIndex = e.NewPageIndex;
-        getList();
+        if (ViewState["search"] == null) getList(); else btnSearch_Click(sender, e);
     }
     protected void gvList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
@@ -110,6 +111,7 @@ public partial class Manager_Member : Admin
     }
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        ViewState["search"] = true;
         getUserList(txtKeys.Text, Convert.ToInt32(ddlGroup.SelectedValue));
     }
     protected void btnSave_Click(object sender, EventArgs e)

@@ -72,8 +72,8 @@ namespace Privetra
 			dtS = GetDataTable("select id,title,code from [XK_Column] where len(code)=4 And IsTop=1 order by code");
 			for (int i = 0; i < dtS.Rows.Count; i++)
 			{
-                JsString.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + dtS.Rows[i][1].ToString() + "','ArticleList.aspx?id=" + dtS.Rows[i][0].ToString() + "','self','','','','');");
-                JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + dtS.Rows[i][1].ToString() + "','" + signs + "ArticleList/Article_" + dtS.Rows[i][0].ToString() + "_AddDate_Desc_1.Htm','self','','','','');");
+                JsString.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "','ArticleList.aspx?id=" + dtS.Rows[i][0].ToString() + "','self','','','','');");
+                JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS.Rows[i][0].ToString() + "_AddDate_Desc_1.Htm','self','','','','');");
 				dtS1 = GetDataTable("select id,title,code from [xk_Column] where len(code)=8 and left(code,4)='" + dtS.Rows[i][2].ToString() + "' order by code");
 				//二级栏目
 				for (int j = 0; j < dtS1.Rows.Count; j++)
@@ -82,18 +82,18 @@ namespace Privetra
 					//添加二级菜单内容
 					if (dtS2.Rows.Count < 1)
 					{
-                        JsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=images/ye.gif> " + dtS1.Rows[j][1].ToString() + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'" + dtS1.Rows[j][1].ToString() + "',null,'','','',''));");
-                        JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=" + signs + "images/ye.gif> " + dtS1.Rows[j][1].ToString() + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + dtS1.Rows[j][1].ToString() + "',null,'','','',''));");
+                        JsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'" + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "',null,'','','',''));");
+                        JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=" + signs + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "',null,'','','',''));");
 					}
 					else
 					{
-                        JsString.Append("msub" + iSub + "=new mMenuItem('<img src=images/ye.gif> " + dtS1.Rows[j][1].ToString() + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'','1','','','','');");
-                        JsString_p.Append("msub" + iSub + "=new mMenuItem('<img src=" + signs + "images/ye.gif> " + dtS1.Rows[j][1].ToString() + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'','1','','','','');");
+                        JsString.Append("msub" + iSub + "=new mMenuItem('<img src=images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'','1','','','','');");
+                        JsString_p.Append("msub" + iSub + "=new mMenuItem('<img src=" + signs + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'','1','','','','');");
 						//添加二级带三级菜单内容
 						for (int k = 0; k < dtS2.Rows.Count; k++)
 						{
-                            JsString.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=images/doc.gif> " + dtS2.Rows[k][1].ToString() + "','ArticleList.aspx?id=" + dtS2.Rows[k][0].ToString() + "','self',false,'" + dtS2.Rows[k][1].ToString() + "',null,'','','',''));");
-                            JsString_p.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=" + signs + "images/doc.gif> " + dtS2.Rows[k][1].ToString() + "','" + signs + "ArticleList/Article_" + dtS2.Rows[k][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + dtS2.Rows[k][1].ToString() + "',null,'','','',''));");
+                            JsString.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=images/doc.gif> " + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "','ArticleList.aspx?id=" + dtS2.Rows[k][0].ToString() + "','self',false,'" + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "',null,'','','',''));");
+                            JsString_p.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=" + signs + "images/doc.gif> " + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS2.Rows[k][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "',null,'','','',''));");
 						}
                         JsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(msub" + iSub + ");");
                         JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(msub" + iSub + ");");
@@ -121,7 +121,7 @@ namespace Privetra
             {
                 if (i < dtS.Rows.Count)
                 {
-                    JsString.Append("document.write(\"<td style='text-align:center;'><a href='" + dtS.Rows[i][1].ToString() + "' target='_blank' title='" + dtS.Rows[i][2].ToString() + "'>" + dtS.Rows[i][0].ToString() + "</a></td>\");");
+                    JsString.Append("document.write(\"<td style='text-align:center;'><a href='" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "' target='_blank' title='" + MakeHtml.ScriptText(dtS.Rows[i][2].ToString()) + "'>" + MakeHtml.ScriptText(dtS.Rows[i][0].ToString()) + "</a></td>\");");
                 }
                 else
                 {
@@ -135,7 +135,7 @@ namespace Privetra
             {
                 if (i < dtS.Rows.Count)
                 {
-                    JsString.Append("document.write(\"<td style='text-align:center;'><a href='" + dtS.Rows[i][1].ToString() + "' target='_blank' title='" + dtS.Rows[i][0].ToString() + ":" + dtS.Rows[i][2].ToString() + "'><img src='" + dtS.Rows[i][3].ToString() + "' border=0 width='88' height='31'></a></td>\");");
+                    JsString.Append("document.write(\"<td style='text-align:center;'><a href='" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "' target='_blank' title='" + MakeHtml.ScriptText(dtS.Rows[i][0].ToString() + ":" + dtS.Rows[i][2].ToString()) + "'><img src='" + MakeHtml.ScriptText(dtS.Rows[i][3].ToString()) + "' border=0 width='88' height='31'></a></td>\");");
                 }
                 else
                 {
@@ -148,9 +148,9 @@ namespace Privetra
             sw.Write(JsString.ToString());
             sw.Close();
             iSub = 0;
-            string imgUrl="";
-            string imgtext="";
-            string imgLink = "";
+            string imgUrl="''";
+            string imgtext="''";
+            string imgLink = "''";
             Kwd = Request.PhysicalApplicationPath + "\\js\\news-img.js";
             sw = new StreamWriter(Kwd, false, System.Text.Encoding.GetEncoding("utf-8"));
             dtS = GetDataTable("select top 6 id,title,img from [xk_Content] where right(img,3)='jpg' and ispass=1 and isImg=1 and isdel=0 order by id desc");
@@ -158,7 +158,7 @@ namespace Privetra
             {
                 iSub = i + 1;
                 sw.WriteLine("imgUrl" + iSub.ToString() + "='" + dtS.Rows[i][2].ToString() + "';");
-                sw.WriteLine("imgtext" + iSub.ToString() + "='" + CutTitle(dtS.Rows[i][1].ToString(),30) + "';");
+                sw.WriteLine("imgtext" + iSub.ToString() + "='" + MakeHtml.ScriptText(CutTitle(dtS.Rows[i][1].ToString(),30)) + "';");
                 sw.WriteLine("imgLink" + iSub.ToString() + "=escape('ArticleView.aspx?id=" + dtS.Rows[i][0].ToString() + "');");
                 if (i == 0)
                 {

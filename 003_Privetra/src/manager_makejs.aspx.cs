@@ -254,6 +254,7 @@ namespace Privetra
 
         protected void btnSave_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             string sTitle = SafeRequest(txtName.Text);
             string sInfo = SafeRequest(txtInfo.Text);
             string sFileName = SafeRequest(txtFileName.Text);

@@ -91,8 +91,8 @@ namespace Privetra
             gvReviewList.DataSource = dt;
             gvReviewList.DataKeyNames = new string[] { "id" };
             gvReviewList.DataBind();
-            string[] sKeys = new string[] { "action", "aid", "e", "p" };
-            string[] sValues = new string[] { Action, aId.ToString(), isEdit.ToString(), page.ToString() };
+            string[] sKeys = new string[] { "action", "aid", "e", "p", "d" };
+            string[] sValues = new string[] { Action, aId.ToString(), isEdit.ToString(), page.ToString(), sdate };
             ltReviewPager.Text = PageList(pageSize, pageCount, page, sKeys, sValues);
         }
 
@@ -160,7 +160,12 @@ namespace Privetra
                 for (int i = 0; i < aa.Length; i++)
                 {
                     if (!IsNumeric(aa[i].ToString().Trim())) { continue; }
+                    string postId = GetValueByKey("ArticleId", "xk_Review", "id=" + aa[i].ToString().Trim());
                     ExecuteSql("delete from [xk_Review] where id=" + aa[i].ToString().Trim());
+                    if (postId != "")
+                    {
+                        ExecuteSql("update [xk_Content] set commentNum=commentNum-1 where id=" + postId);
+                    }
                 }
             }
             getList();

@@ -66,9 +66,9 @@ public class AdminTests
             b.Get("manager/ConfigSet.aspx");
             Assert.Contains("value=\"Privetra文章站\"", b.Html);
             Assert.Matches("value=\"1\" checked=\"checked\"", b.Html);
-            b.Post("Button1", ("rblOpen", "0"), ("txtMessage", "站点维护测试"));
+            b.Post("Button1", ("rblOpen", "0"), ("txtMessage", "站点维护,测试"));
             Assert.Contains("保存成功", b.Html);
-            Assert.Contains("站点维护测试", visitor.Get("Default.aspx"));
+            Assert.Contains("站点维护，测试", visitor.Get("Default.aspx"));   // a comma would shift the later fields
 
             b.Get("manager/ConfigSet.aspx");
             b.Post("Button1", ("rblOpen", "1"), ("txtPageCount", "1"));
@@ -196,6 +196,15 @@ public class AdminTests
         b.Get("manager/Member.aspx");
         Assert.Contains("mem_t@example.com", b.Post("btnSearch", ("txtKeys", "mem_"), ("ddlGroup", "2")));
         Assert.DoesNotContain("mem_t@example.com", b.Post("btnSearch", ("txtKeys", "mem_"), ("ddlGroup", "3")));
+        site.Sql("with recursive n(i) as (select 1 union all select i+1 from n where i<21) insert into xk_user (Reg_Name,Email,State,User_Group) select 'pg_' || printf('%02d', i), 'pg_' || i || '@example.com', 1, 3 from n;");
+        try
+        {
+            Assert.DoesNotContain("pg_01<", b.Post("btnSearch", ("txtKeys", "pg_"), ("ddlGroup", "3")));
+            b.Post("$gvList", ("__EVENTARGUMENT", "Page$2"));
+            Assert.Contains("pg_01<", b.Html);     // the next page keeps the search
+            Assert.DoesNotContain("mem_t@example.com", b.Html);
+        }
+        finally { site.Sql("delete from xk_user where substr(Reg_Name,1,3)='pg_';"); }
 
         b.Get("manager/Member.aspx?action=add&id=" + id);
         Assert.Contains("<span id=\"lblName\">mem_t</span>", b.Html);
@@ -232,6 +241,16 @@ public class AdminTests
         Assert.Contains("id=\"plList\"", editor.Get("manager/Placard.aspx"));
         Assert.Contains("lkbtnMakeAll", editor.Get("manager/MakeJs.aspx"));
         Assert.Contains("对不起，你没有访问该页面的权限", editor.Get("manager/ConfigSet.aspx"));
+
+        // Rights on columns 11 and 14 give none on column 1.
+        site.Sql("update xk_master set Setting=',12,',Column_Setting=',114,142,' where Master_Name='editor_t';");
+        editor.Get("manager/Article.aspx?action=add");
+        editor.Post("btnSaveContent", ("txtContentTitle", "越权文章"), ("ddlContentColumn", "1"));
+        Assert.Equal("0", site.Sql("select count(*) from xk_content where Title='越权文章';"));
+        string article = site.Sql("insert into xk_content (Title,ColumnId,IsPass) values ('越权删除',1,1); select last_insert_rowid();");
+        editor.Get("manager/Article.aspx");
+        editor.Post(editor.RowTarget("越权删除", "lbDelete"));
+        Assert.Equal("1", site.Sql("select count(*) from xk_content where id=" + article + "; delete from xk_content where id=" + article + ";"));
 
         b.Get("manager/Master.aspx");
         Click(b, "editor_t", "修改");

@@ -169,6 +169,7 @@ public class ContentTests
     public void ReviewsListEditDeleteAndBatch()
     {
         string id = NewArticle("评论测试文章", 1, comments: 2);
+        site.Sql($"with recursive n(i) as (select 1 union all select i+1 from n where i<15) insert into XK_Review (ArticleId, UserName, Content, IsPass) select {id}, 'test', '今日评论', 1 from n;");
         string r1 = site.Sql($"insert into XK_Review (ArticleId, UserName, Content, IsPass) values ({id}, 'test', '评论甲', 1); select last_insert_rowid();");
         string r2 = site.Sql($"insert into XK_Review (ArticleId, UserName, Content, IsPass) values ({id}, 'test', '评论乙', 0); select last_insert_rowid();");
         try
@@ -176,6 +177,9 @@ public class ContentTests
             var b = Admin();
             Assert.Contains("评论乙", b.Get("manager/Review.aspx?d=1d"));
             Assert.DoesNotContain("已审核的评论。", b.Html);
+            string next = Regex.Match(b.Html, "<a href=\"([^\"]*)\">下一页</a>").Groups[1].Value;
+            Assert.Contains("今日评论", b.Get("manager/Review.aspx" + WebUtility.HtmlDecode(next)));
+            Assert.DoesNotContain("已审核的评论。", b.Html);    // the next page keeps the date
             Assert.Contains("评论乙", b.Get("manager/Review.aspx?e=1"));
             Assert.DoesNotContain("评论甲", b.Html);
             Assert.Contains("评论乙", b.Get($"manager/Review.aspx?aid={id}&e=1"));
@@ -195,7 +199,7 @@ public class ContentTests
             b.Post("btnExecute", ("ddlOper", "nopass"), ("chkContentId", r2));
             Assert.Equal("0", site.Sql($"select IsPass from XK_Review where id={r2}"));
             b.Post("btnExecute", ("ddlOper", "del"), ("chkContentId", r2));
-            Assert.Equal("0", site.Sql($"select count(*) from XK_Review where ArticleId={id}"));
+            Assert.Equal("0|0", site.Sql($"select (select count(*) from XK_Review where id={r2})||'|'||CommentNum from XK_Content where id={id}"));
         }
         finally { site.Sql($"delete from XK_Review where ArticleId={id}; delete from XK_Content where id={id};"); }
     }

@@ -167,7 +167,9 @@ public class GenerateTests
 
         b.Get($"manager/MakeJs.aspx?action=add&id={id}");
         Assert.Contains("value=\"生成测试\"", b.Html);
-        b.Post("btnSave", ("txtName", "生成测试改"));
+        b.Post("btnSave", ("txtName", "生成测试改"), ("txtNum", "4 x"));
+        Assert.Equal("生成测试", site.Sql($"select Title from XK_JsFile where id={id};"));    // the count must be a number
+        b.Post("btnSave", ("txtName", "生成测试改"), ("txtNum", "4"));
         Assert.Equal("生成测试改", site.Sql($"select Title from XK_JsFile where id={id};"));
 
         string delete = b.RowTarget("gentest.js", "LinkButton5");
@@ -188,8 +190,12 @@ public class GenerateTests
         Assert.Equal(site.Sql("select count(*) from XK_Content where IsDel=0 and IsPass=1;"), site.Sql("select TopicNum from XK_System;"));
         Assert.Equal(site.Sql("select count(*) from XK_User where User_Group=1;"), site.Sql("select UserTotal from XK_UserGroup where id=1;"));
 
-        b.Post("Button4");
+        site.Sql("insert into XK_Column (id, Title, Code, IsTop) values (90, '今日''头条', '0090', 1); update XK_FriendLink set LinkInfo='\"友\"' where LinkName='示例网';");
+        try { b.Post("Button4"); }
+        finally { site.Sql("delete from XK_Column where id=90; update XK_FriendLink set LinkInfo='示例友情链接' where LinkName='示例网';"); }
         string menu1 = File.ReadAllText(Path.Combine(site.Root, "js", "menu1.js"));
+        Assert.Contains("new mMenu('今日&#39;头条'", menu1);
+        Assert.Contains("title='&quot;友&quot;'", File.ReadAllText(Path.Combine(site.Root, "js", "friend.js")));
         Assert.Contains("mpmenu2=new mMenu('新闻资讯','ArticleList.aspx?id=1'", menu1);
         Assert.Contains("mpmenu2.addItem(new mMenuItem('<img src=images/ye.gif> 国内新闻','ArticleList.aspx?id=2'", menu1);
         Assert.EndsWith("mwritetodocument();", menu1);
