@@ -58,7 +58,7 @@ namespace Privetra
                 int pageIndex = 1;
                 if (base.q("page") != "")
                 {
-                    pageIndex = Convert.ToInt32(base.q("page"));
+                    int.TryParse(base.q("page"), out pageIndex);
                     if (pageIndex < 1)
                     {
                         pageIndex = 1;

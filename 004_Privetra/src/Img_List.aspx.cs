@@ -25,7 +25,7 @@ namespace Privetra
             int pageIndex = 1;
             if (base.q("page") != "")
             {
-                pageIndex = Convert.ToInt32(base.q("page"));
+                int.TryParse(base.q("page"), out pageIndex);
             }
             pageIndex = pageIndex < 1 ? 1 : pageIndex;
 
