@@ -6,6 +6,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=gb2312" />
     <link href="images/site.css" type="text/css" rel="stylesheet" />
+    <script type="text/javascript" src="js/common.js"></script>
     <title></title>
 </head>
 <body>
