@@ -241,8 +241,8 @@ public class MyPage : System.Web.UI.Page
 		foreach (DataRow row in dt.Rows)
 		{
 			string name = HttpUtility.HtmlEncode(row[0].ToString());
-			sb.Append("<a href=\"" + row[1] + "\" target=\"_blank\" title=\"" + HttpUtility.HtmlEncode(row[2].ToString()) + "\">");
-			sb.Append(row[4].ToString() == "1" ? "<img src=\"" + row[3] + "\" alt=\"" + name + "\" border=\"0\">" : name);
+			sb.Append("<a href=\"" + HttpUtility.HtmlEncode(row[1].ToString()) + "\" target=\"_blank\" title=\"" + HttpUtility.HtmlEncode(row[2].ToString()) + "\">");
+			sb.Append(row[4].ToString() == "1" ? "<img src=\"" + HttpUtility.HtmlEncode(row[3].ToString()) + "\" alt=\"" + name + "\" border=\"0\">" : name);
 			sb.Append("</a> ");
 		}
 		return sb.ToString();
@@ -257,7 +257,7 @@ public class MyPage : System.Web.UI.Page
 			int at = name.Length > 0 ? content.IndexOf(name) : -1;
 			if (at >= 0)
 			{
-				content = content.Substring(0, at) + "<a href=\"" + row[1] + "\" target=\"_blank\">" + name + "</a>" + content.Substring(at + name.Length);
+				content = content.Substring(0, at) + "<a href=\"" + HttpUtility.HtmlEncode(row[1].ToString()) + "\" target=\"_blank\">" + name + "</a>" + content.Substring(at + name.Length);
 			}
 		}
 		return content;
