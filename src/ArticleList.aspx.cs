@@ -72,7 +72,7 @@ namespace Privetra
                 list.IsPage = 1;
                 list.PageIndex = pageIndex;
                 list.PageSize = Convert.ToInt32(SysInfo[10]);
-                list.ColumnId = Convert.ToInt32(columnId);
+                list.ColumnId = columnId;
                 list.ListType = showType;
                 list.TitleLen = 60; //标题截取长度
                 list.ShowType = 0;
@@ -89,15 +89,15 @@ namespace Privetra
                 string[] parameterValue ={ base.q("id") };
                 int pageCount = 1;
                 int recordCount = Convert.ToInt32(base.GetValueByKey("count(id)", "xk_content", "ColumnCode Like (Select Code From [xk_Column] Where Id=" + id + ")+'%' and ispass=1 and isdel=0"));
-                if (recordCount % Convert.ToInt32(SysInfo[10]) == 0)
+                if (recordCount % list.PageSize == 0)
                 {
-                    pageCount = recordCount / Convert.ToInt32(SysInfo[10]);
+                    pageCount = recordCount / list.PageSize;
                 }
                 else
                 {
-                    pageCount = recordCount / Convert.ToInt32(SysInfo[10]) + 1;
+                    pageCount = recordCount / list.PageSize + 1;
                 }
-                ltPageNav.Text = PageList(Convert.ToInt32(SysInfo[10]), pageCount, pageIndex, parameterName, parameterValue);
+                ltPageNav.Text = PageList(list.PageSize, pageCount, pageIndex, parameterName, parameterValue);
 
                 //同级文章推荐
                 List list2 = (List)LoadControl("List.ascx");
@@ -106,7 +106,7 @@ namespace Privetra
                 list2.IsPage = 0;
                 list2.PageIndex = 1;
                 list2.PageSize = 10;
-                list2.ColumnId = Convert.ToInt32(columnId);
+                list2.ColumnId = columnId;
                 list2.ListType = 0;//文章类型
                 list2.TitleLen = 30; //标题截取长度
                 list2.ShowType = 1;
@@ -120,7 +120,7 @@ namespace Privetra
                 list3.IsPage = 0;
                 list3.PageIndex = 1;
                 list3.PageSize = 10;
-                list3.ColumnId = Convert.ToInt32(columnId);
+                list3.ColumnId = columnId;
                 list3.ListType = 0;//文章类型
                 list3.TitleLen = 30; //标题截取长度
                 list3.ShowType = 4;
@@ -141,10 +141,10 @@ namespace Privetra
         /// </summary>
         private string ColumnChild(string id, string ColumnCode)
         {
-            string ColumnCode1 = ColumnCode.Substring(0, 4).ToString();//栏目前4位
+            string topCode = ColumnCode.Substring(0, 4);//栏目前4位
             int LevelCount = 0;
             string Level = string.Empty;
-            System.Data.DataTable dt = base.GetDataTable("select id,title,code,countNum from [xk_Column] Where Left(code,4) Like '" + ColumnCode1.Replace("'", "''") + "' Or Len(code)=4 Order By code");
+            System.Data.DataTable dt = base.GetDataTable("select id,title,code,countNum from [xk_Column] Where Left(code,4) Like '" + topCode.Replace("'", "''") + "' Or Len(code)=4 Order By code");
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             sb.Append("<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" bordercolor=\"#111111\">");
             for (int i = 0; i < dt.Rows.Count; i++)

@@ -36,16 +36,16 @@ public class BasicPage:MyPage
 			Response.End();
 		}
 		// "0" in field 1 means the site is closed; field 2 holds the message shown instead.
-		if (SysInfo[1].ToString()=="0")		//访问控制
+		if (SysInfo[1]=="0")		//访问控制
 		{
-			Response.Write(SysInfo[2].ToString());
+			Response.Write(SysInfo[2]);
 			Response.End();
 		}
 		// When field 3 is "1", requests must pass the domain check against field 4, and the closed
 		// message is shown otherwise.
-		if (SysInfo[3].ToString()=="1" && SysOpration(SysInfo[4])==false) //只允许本域名请求
+		if (SysInfo[3]=="1" && SysOpration(SysInfo[4])==false) //只允许本域名请求
 		{
-			Response.Write(SysInfo[2].ToString());
+			Response.Write(SysInfo[2]);
 			Response.End();
 		}
 	}
@@ -54,9 +54,9 @@ public class BasicPage:MyPage
 	{
 		// Uses the same field positions as MakeHtml: 11 URL, 12 e-mail, 0 name.
 		string PageStr="<div id=\"footer\"><ul><li><a onClick=\"this.style.behavior='url(#default#homepage)';this.setHomePage('";
-		PageStr+=SysInfo[11].ToString()+"')\" href=\"#\">设置首页</a> - 广告服务 - 关于我们 - <a href=\"mailto:";
-		PageStr+=SysInfo[12].ToString()+"\">联系我们</a> - <a target=\"_blank\" href=\"morelink.aspx\">友情连接</a>";
-		PageStr+="</li><li>Copyright &copy;2007-2008 <a target=\"_blank\" href=\""+SysInfo[11].ToString()+"\">"+SysInfo[0].ToString();
+		PageStr+=SysInfo[11]+"')\" href=\"#\">设置首页</a> - 广告服务 - 关于我们 - <a href=\"mailto:";
+		PageStr+=SysInfo[12]+"\">联系我们</a> - <a target=\"_blank\" href=\"morelink.aspx\">友情连接</a>";
+		PageStr+="</li><li>Copyright &copy;2007-2008 <a target=\"_blank\" href=\""+SysInfo[11]+"\">"+SysInfo[0];
 		PageStr+="</a></li><li>版本信息：XkArticle V2.0\u3000程序编写：<a href=\"http://www.qingmu.example\" target=\"_blank\">青木</a>";
 		return PageStr;
 	}

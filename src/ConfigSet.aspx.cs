@@ -66,28 +66,28 @@ namespace Privetra
                         }
                         try
                         {
-                            this.txtName.Text = info[0].ToString();
-                            this.txtUrl.Text = info[11].ToString();
-                            this.rblOpen.Items.FindByValue(info[1].ToString()).Selected = true;
-                            this.txtMessage.Text = info[2].ToString();
-                            this.txtKeys.Text = info[16].ToString();
-                            this.txtDescription.Text = info[17].ToString();
-                            this.rblClose.Items.FindByValue(info[3].ToString()).Selected = true;
-                            this.txtOpenTime.Text = info[4].ToString();
-                            this.rblOnline.Items.FindByValue(info[5].ToString()).Selected = true;
-                            this.txtOnline.Text = info[6].ToString();
-                            this.rblSkin.Items.FindByValue(info[18].ToString()).Selected = true;
+                            this.txtName.Text = info[0];
+                            this.txtUrl.Text = info[11];
+                            this.rblOpen.Items.FindByValue(info[1]).Selected = true;
+                            this.txtMessage.Text = info[2];
+                            this.txtKeys.Text = info[16];
+                            this.txtDescription.Text = info[17];
+                            this.rblClose.Items.FindByValue(info[3]).Selected = true;
+                            this.txtOpenTime.Text = info[4];
+                            this.rblOnline.Items.FindByValue(info[5]).Selected = true;
+                            this.txtOnline.Text = info[6];
+                            this.rblSkin.Items.FindByValue(info[18]).Selected = true;
                             this.txtSource.Text = source;
                             this.txtBadWord.Text = badWord;
-                            this.rblReg.Items.FindByValue(info[7].ToString()).Selected = true;
-                            this.rblEmail.Items.FindByValue(info[8].ToString()).Selected = true;
-                            this.rblAdmin.Items.FindByValue(info[9].ToString()).Selected = true;
-                            this.txtPageCount.Text = info[10].ToString();
-                            this.rblReview.Items.FindByValue(info[19].ToString()).Selected = true;
-                            this.txtMail.Text = info[12].ToString();
-                            this.txtMailName.Text = info[13].ToString();
-                            this.txtMailPass.Text = info[14].ToString();
-                            this.txtMailSmtp.Text = info[15].ToString();
+                            this.rblReg.Items.FindByValue(info[7]).Selected = true;
+                            this.rblEmail.Items.FindByValue(info[8]).Selected = true;
+                            this.rblAdmin.Items.FindByValue(info[9]).Selected = true;
+                            this.txtPageCount.Text = info[10];
+                            this.rblReview.Items.FindByValue(info[19]).Selected = true;
+                            this.txtMail.Text = info[12];
+                            this.txtMailName.Text = info[13];
+                            this.txtMailPass.Text = info[14];
+                            this.txtMailSmtp.Text = info[15];
                         }
                         catch (Exception)
                         { }

@@ -34,7 +34,7 @@ namespace Privetra
             }
 
             ltHeader.Text = base.pageHeader();
-            Page.Title = SysInfo[0].ToString();
+            Page.Title = SysInfo[0];
 
             // Guide 左侧栏目列表
             System.Data.DataTable dtColumn = base.GetDataTable("select top 6 id,title from [xk_Column] where len(code)=4 and istop=1 and [type]=0");
@@ -53,16 +53,16 @@ namespace Privetra
                 list.Rows = 2;
 
                 //clm div
-                Literal op1 = new Literal();
-                op1.Text = "<div class=\"magBlock\"><div class=\"guideList_full\"><div class=\"title\">" + dtColumn.Rows[i][1].ToString() + "</div><ul>";
-                plColumnList.Controls.Add(op1);
+                Literal blockStart = new Literal();
+                blockStart.Text = "<div class=\"magBlock\"><div class=\"guideList_full\"><div class=\"title\">" + dtColumn.Rows[i][1].ToString() + "</div><ul>";
+                plColumnList.Controls.Add(blockStart);
 
                 plColumnList.Controls.Add(list);
 
                 //clm div closed
-                Literal op2 = new Literal();
-                op2.Text = "</ul></div></div>";
-                plColumnList.Controls.Add(op2);
+                Literal blockEnd = new Literal();
+                blockEnd.Text = "</ul></div></div>";
+                plColumnList.Controls.Add(blockEnd);
             }
 
             ltFooter.Text = base.pageFooter();

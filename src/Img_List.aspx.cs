@@ -47,15 +47,15 @@ namespace Privetra
             int pageCount = 1;
             int recordCount = Convert.ToInt32(base.GetValueByKey("count(id)", "xk_content", "isImg=1 and isPass=1 and isdel=0"));
 
-            if (recordCount % 30 == 0)
+            if (recordCount % list.PageSize == 0)
             {
-                pageCount = recordCount / 30;
+                pageCount = recordCount / list.PageSize;
             }
             else
             {
-                pageCount = recordCount / 30 + 1;
+                pageCount = recordCount / list.PageSize + 1;
             }
-            ltPageNav.Text = PageList(30, pageCount, pageIndex, new string[0], new string[0]);
+            ltPageNav.Text = PageList(list.PageSize, pageCount, pageIndex, new string[0], new string[0]);
         }
     }
 }

@@ -65,7 +65,7 @@ public partial class LoginBar : System.Web.UI.UserControl
         {
             return "含非法字符";
         }
-        string uPass = FormsAuthentication.HashPasswordForStoringInConfigFile(pass, "MD5").ToString().ToLower().Substring(8, 16);
+        string uPass = FormsAuthentication.HashPasswordForStoringInConfigFile(pass, "MD5").ToLower().Substring(8, 16);
         DataTable uTable = my.GetDataTable("select State,Reg_Pass,[ID],User_Group,RegTime From xk_User where Reg_Name='" + uName + "'");
         if (uTable.Rows.Count > 0)
         {

@@ -39,11 +39,11 @@ public class MakeHtml:Admin
 		// this throws. A comma inside a value shifts every later field.
 		SysInfo =dt.Rows[0][0].ToString().Split(',');
 
-		SiteUrl =SysInfo[11].ToString();	
-		SiteEMail=SysInfo[12].ToString() ;
-		SiteName=SysInfo[0].ToString();	
-		SiteKeyWord=SysInfo[16].ToString();	
-		SiteDescription=SysInfo[17].ToString();
+		SiteUrl =SysInfo[11];	
+		SiteEMail=SysInfo[12] ;
+		SiteName=SysInfo[0];	
+		SiteKeyWord=SysInfo[16];	
+		SiteDescription=SysInfo[17];
 
 		// Adds a trailing slash so later concatenations such as SiteUrl+"Register.aspx" form a
 		// valid path. An empty SiteUrl makes Substring throw.
@@ -59,7 +59,7 @@ public class MakeHtml:Admin
 		{
 			for(int i=0;i<dt.Columns.Count;i++)
 			{
-				Template[i]=((dt.Rows[0][i]).ToString());
+				Template[i]=dt.Rows[0][i].ToString();
 			}
 		}
 		else
@@ -75,11 +75,11 @@ public class MakeHtml:Admin
 		// and Foot cannot be used on this instance.
 		SysInfo =dt.Rows[0][0].ToString().Split(',');
 
-		SiteUrl =SysInfo[11].ToString();	
-		SiteEMail=SysInfo[12].ToString() ;
-		SiteName=SysInfo[0].ToString();	
-		SiteKeyWord=SysInfo[16].ToString();	
-		SiteDescription=SysInfo[17].ToString();
+		SiteUrl =SysInfo[11];	
+		SiteEMail=SysInfo[12] ;
+		SiteName=SysInfo[0];	
+		SiteKeyWord=SysInfo[16];	
+		SiteDescription=SysInfo[17];
 
 		if(SiteUrl.Substring(SiteUrl.Length-1,1)!="/")
 		{
@@ -90,7 +90,7 @@ public class MakeHtml:Admin
 	#region 构造页头
 	public string Top()
 	{
-		string PageStr=Template[1].ToString();
+		string PageStr=Template[1];
 		//加入静态页面的相关meta信息
 		PageStr=PageStr.Replace("</title>","</title>\n<meta name=\"description\" content=\""+SiteDescription+"\">");
 		// Keywords are stored with '|' separators and are turned into commas for the meta tag.
@@ -100,7 +100,7 @@ public class MakeHtml:Admin
 		// The meta tags are added before the placeholders are filled, so a placeholder inside a
 		// setting value is also replaced.
 		PageStr=PageStr.Replace("{$PageTitle$}",this.PageTitle);
-		PageStr=PageStr.Replace("{$PageCSS$}",Template[3].ToString());
+		PageStr=PageStr.Replace("{$PageCSS$}",Template[3]);
 		PageStr=PageStr.Replace("{$SiteUrl$}",this.SiteUrl);
 		PageStr=PageStr.Replace("{$SiteEMail$}",this.SiteEMail);
 		PageStr=PageStr.Replace("{$SiteName$}",this.SiteName);
@@ -113,7 +113,7 @@ public class MakeHtml:Admin
 	public string Foot()
 	{
 		// The leading newline separates the footer from the body it is appended to.
-		string PageStr="\n"+Template[2].ToString();
+		string PageStr="\n"+Template[2];
 		PageStr=PageStr.Replace("{$SiteUrl$}",this.SiteUrl);
 		PageStr=PageStr.Replace("{$SiteName$}",this.SiteName);
 		PageStr=PageStr.Replace("{$SkinName$}",Template[0]);
@@ -132,16 +132,12 @@ public class MakeHtml:Admin
 	public string GetTag(string KeyStr, string PageStr)
 	{
 		string myStr;
-		int iTagFirst = 0;
-		int iTagLast = 0;
-
-		iTagFirst = PageStr.IndexOf("{$"+KeyStr+"(");
+		int iTagFirst = PageStr.IndexOf("{$"+KeyStr+"(");
 		if( iTagFirst>-1 )//判断是否是相应的标签
 		{
-			iTagLast = iTagFirst;
-			int iParameterLast = PageStr.IndexOf(")$}",iTagLast);
+			int iParameterLast = PageStr.IndexOf(")$}",iTagFirst);
 			
-			myStr = PageStr.Substring(iTagLast+3+KeyStr.Length,iParameterLast-iTagLast-3-KeyStr.Length);
+			myStr = PageStr.Substring(iTagFirst+3+KeyStr.Length,iParameterLast-iTagFirst-3-KeyStr.Length);
 			string[] Parameter=myStr.Split(',');
 
 			switch(KeyStr)
@@ -168,7 +164,6 @@ public class MakeHtml:Admin
 	public string FindGetArticleTag(string PageStr)
 	{
 		string myStr;
-		int iTagFirst = 0;
 		int iDicLen=1;
 		int FindPosition=0;
 		
@@ -179,12 +174,11 @@ public class MakeHtml:Admin
 			{
 				FindPosition=iDicLen;//查找位置
 
-				iTagFirst = FindPosition;
-				int iParameterLast = PageStr.IndexOf(")$}",iTagFirst);
+				int iParameterLast = PageStr.IndexOf(")$}",FindPosition);
 				
 				// 17 is the length of "{$GetArticleList(", so myStr holds only the text between
 				// the parentheses.
-				myStr = PageStr.Substring(iTagFirst+17,iParameterLast-(iTagFirst+17));
+				myStr = PageStr.Substring(FindPosition+17,iParameterLast-(FindPosition+17));
 				string[] Parameter=myStr.Split(',');
 
 				string PageValue=GetArticleList(Parameter);
@@ -207,16 +201,16 @@ public class MakeHtml:Admin
 	/// </summary>
 	private string	GetArticleList(string[] Parameter)
 	{
-		string Mod=Parameter[6].ToString();
+		string Mod=Parameter[6];
 
-		string SqlStr="SELECT TOP " + Convert.ToInt32(Parameter[2].ToString()) + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary FROM [XK_Content] WHERE ISDEL=0 AND ISPASS=1";
-		if (Parameter[0].ToString()!="0")
+		string SqlStr="SELECT TOP " + Convert.ToInt32(Parameter[2]) + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary FROM [XK_Content] WHERE ISDEL=0 AND ISPASS=1";
+		if (Parameter[0]!="0")
 		{
 			// Column codes are matched by prefix, so a column's descendants, whose codes start
 			// with its code, are included too.
-			SqlStr=SqlStr+" And ColumnCode Like (Select Code From [xk_Column] Where Id=" + Convert.ToInt32(Parameter[0].ToString())+")+'%'";
+			SqlStr=SqlStr+" And ColumnCode Like (Select Code From [xk_Column] Where Id=" + Convert.ToInt32(Parameter[0])+")+'%'";
 		}
-		switch(Parameter[1].ToString())
+		switch(Parameter[1])
 		{
 			case "0":
 				break;
@@ -232,7 +226,7 @@ public class MakeHtml:Admin
 			default:
 				break;
 		}
-		if (Parameter[1].ToString()=="4")
+		if (Parameter[1]=="4")
 		{
 			SqlStr+=" Order By ViewNum Desc,AddDate Desc,[Id] Desc";
 		}
@@ -248,11 +242,11 @@ public class MakeHtml:Admin
 		{
 			if (Mod=="0")
 			{
-				return ShowTxtList(dt,Convert.ToInt32(Parameter[4].ToString()),Convert.ToInt32(Parameter[5].ToString()),Convert.ToInt32(Parameter[3].ToString()),Convert.ToInt32(Parameter[7].ToString()));
+				return ShowTxtList(dt,Convert.ToInt32(Parameter[4]),Convert.ToInt32(Parameter[5]),Convert.ToInt32(Parameter[3]),Convert.ToInt32(Parameter[7]));
 			}
 			else if (Mod=="1")
 			{
-				return ShowImgList(dt,Convert.ToInt32(Parameter[4].ToString()),Convert.ToInt32(Parameter[5].ToString()),Convert.ToInt32(Parameter[3].ToString()),Convert.ToInt32(Parameter[7].ToString()));
+				return ShowImgList(dt,Convert.ToInt32(Parameter[4]),Convert.ToInt32(Parameter[5]),Convert.ToInt32(Parameter[3]),Convert.ToInt32(Parameter[7]));
 			}		
 		}
 
@@ -566,8 +560,8 @@ public class MakeHtml:Admin
 	/// </summary>
 	private string DisArticle(string[] Parameter)
 	{
-			string SqlStr="Select Top "+Convert.ToInt32(Parameter[1].ToString())+" [Id],Title,CountNum,(Select Count([Id]) From [XK_Content] Where ColumnId=[XK_Column].Id And DateDiff('d',Now(),AddDate)=0) From [XK_Column] Where Type=1";
-			if (Parameter[0].ToString()=="0")
+			string SqlStr="Select Top "+Convert.ToInt32(Parameter[1])+" [Id],Title,CountNum,(Select Count([Id]) From [XK_Content] Where ColumnId=[XK_Column].Id And DateDiff('d',Now(),AddDate)=0) From [XK_Column] Where Type=1";
+			if (Parameter[0]=="0")
 			{
 				SqlStr+=" Order By [Id] Desc";
 			}
@@ -586,23 +580,23 @@ public class MakeHtml:Admin
 				for(i=0;i<dt.Rows.Count;i++)
 				{
 					Tmp+="<td align=\"left\" width=\"55%\"><a href=\"ArticleList/Article_"+dt.Rows[i][0].ToString()+"_AddDate_Desc_1.Htm\">"+dt.Rows[i][1].ToString()+"</a></td><td align=\"center\">";
-					if (Parameter[2].ToString()=="1")
+					if (Parameter[2]=="1")
 					{
 						Tmp+="&nbsp;文章总数："+dt.Rows[i][2].ToString();
 					}
 					else if 
-						(Parameter[2].ToString()=="2")
+						(Parameter[2]=="2")
 					{
 						Tmp+="&nbsp;今日更新："+dt.Rows[i][3].ToString();
 					}
 
 					Tmp+="</td>";
-					if (((i+1)%Convert.ToInt32(Parameter[3].ToString()))==0)
+					if (((i+1)%Convert.ToInt32(Parameter[3]))==0)
 					{
 						Tmp+="</tr><tr>";
 					}
 				}
-				if ((i)%Convert.ToInt32(Parameter[3].ToString())==0)
+				if ((i)%Convert.ToInt32(Parameter[3])==0)
 				{
 					Tmp+="</tr>";
 				}

@@ -39,7 +39,7 @@ public class Manager_MakeIndex : Privetra.Admin
         StringBuilder strb = new StringBuilder();
         
         strb.Append(ht.Top());
-        strb.Append(ht.Template[4].ToString());
+        strb.Append(ht.Template[4]);
         DataTable dt = GetDataTable("Select ColumnNum,TopicNum,RegUser,MangerTopicNum,ReviewNum From [XK_System]");
         if (dt.Rows.Count > 0)
         {

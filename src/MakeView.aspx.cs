@@ -136,7 +136,7 @@ public class Manager_MakeView : Privetra.Admin
             }
             else
             {
-                str.Append(ht.Template[6].ToString());
+                str.Append(ht.Template[6]);
                 str.Replace("{$CorrList$}", ht.ShowTxtList(CorrList(dt.Rows[i][0].ToString(), dt.Rows[i][1].ToString(), dt.Rows[i][10].ToString()), 0, 0, 30, 1));
                 str.Replace("{$ColumnId$}", dt.Rows[i][1].ToString());
                 str.Replace("{$ArticleId$}", dt.Rows[i][0].ToString());
@@ -158,13 +158,13 @@ public class Manager_MakeView : Privetra.Admin
                 str.Replace("images/", "../../Images/");
                 str = new StringBuilder(topStr + str.ToString() + bottomStr);
             }
-            string columPath = Request.PhysicalApplicationPath + "\\ArticleView\\" + Convert.ToDateTime(dt.Rows[i][7].ToString()).ToShortDateString();
-            string ff1 = @"\Article_View_" + dt.Rows[i][0].ToString() + ".Htm";
-            if (!Directory.Exists(columPath))
+            string datePath = Request.PhysicalApplicationPath + "\\ArticleView\\" + Convert.ToDateTime(dt.Rows[i][7].ToString()).ToShortDateString();
+            string viewFile = @"\Article_View_" + dt.Rows[i][0].ToString() + ".Htm";
+            if (!Directory.Exists(datePath))
             {
-                Directory.CreateDirectory(columPath);
+                Directory.CreateDirectory(datePath);
             }
-            fileName = columPath + ff1;
+            fileName = datePath + viewFile;
             System.IO.StreamWriter sw = new System.IO.StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("GB2312"));
             sw.Write(str.ToString());
             sw.Close();
@@ -173,15 +173,13 @@ public class Manager_MakeView : Privetra.Admin
 
     private DataTable CorrList(string ArticleId, string ColumnId, string KeyWord)
     {
-        DataTable dt = new DataTable();
         string[] keystr = KeyWord.Split(',');
         string whereStr = "";
         for (int j = 0; j < keystr.Length; j++)
         {
             whereStr += " InStr(1,','+keyword+',', ',"+keystr[j].Replace("'", "''")+",')>0 or ";
         }
-        dt =GetDataTable("SELECT TOP 5 [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img FROM [XK_Content] WHERE ISDEL=0 AND ISPASS=1 and id<>" + ArticleId + " and ("+whereStr+ " 1=2) and columnid="+ColumnId+" order by adddate desc");
-        return dt;
+        return GetDataTable("SELECT TOP 5 [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img FROM [XK_Content] WHERE ISDEL=0 AND ISPASS=1 and id<>" + ArticleId + " and ("+whereStr+ " 1=2) and columnid="+ColumnId+" order by adddate desc");
     }
 
     protected void btnColumn_Click(object sender, EventArgs e)

@@ -48,9 +48,9 @@ namespace Privetra
             {
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "2,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "2,"))
                     {
-                        ExecuteSql("update [xk_Content] set ispass=1 where id=" + iarr[i].ToString());
+                        ExecuteSql("update [xk_Content] set ispass=1 where id=" + iarr[i]);
                     }
                     else
                     {
@@ -63,9 +63,9 @@ namespace Privetra
             {
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "2,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "2,"))
                     {
-                        ExecuteSql("update [xk_Content] set ispass=0 where id=" + iarr[i].ToString());
+                        ExecuteSql("update [xk_Content] set ispass=0 where id=" + iarr[i]);
                     }
                     else
                     {
@@ -80,9 +80,9 @@ namespace Privetra
                 string title = GetValueByKey("title", "xk_Column", "id=" + cid.ToString());
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "2,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "2,"))
                     {
-                        ExecuteSql("update [xk_Content] set columnName='" + SafeRequest(title) + "',columnCode='" + code + "',columnId=" + cid.ToString() + " where id=" + iarr[i].ToString());
+                        ExecuteSql("update [xk_Content] set columnName='" + SafeRequest(title) + "',columnCode='" + code + "',columnId=" + cid.ToString() + " where id=" + iarr[i]);
                     }
                     else
                     {
@@ -95,9 +95,9 @@ namespace Privetra
             {
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "2,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "2,"))
                     {
-                        ExecuteSql("update [xk_Content] set isdel=1 where id=" + iarr[i].ToString());
+                        ExecuteSql("update [xk_Content] set isdel=1 where id=" + iarr[i]);
                     }
                     else
                     {
@@ -110,9 +110,9 @@ namespace Privetra
             {
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "2,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "2,"))
                     {
-                        ExecuteSql("update [xk_Content] set isdel=0 where id=" + iarr[i].ToString());                        
+                        ExecuteSql("update [xk_Content] set isdel=0 where id=" + iarr[i]);                        
                     }
                     else
                     {
@@ -125,10 +125,10 @@ namespace Privetra
             {
                 for (int i = 0; i < iarr.Length; i++)
                 {
-                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i].ToString()) + "4,"))
+                    if (power(Session["Master_Colnum_Power"].ToString(), "," + GetValueByKey("columnId", "xk_Content", "id=" + iarr[i]) + "4,"))
                     {
-                        ExecuteSql("delete from [xk_Content] where id=" + iarr[i].ToString());
-                        ExecuteSql("delete from [xk_Review] where ArticleId=" + iarr[i].ToString());
+                        ExecuteSql("delete from [xk_Content] where id=" + iarr[i]);
+                        ExecuteSql("delete from [xk_Review] where ArticleId=" + iarr[i]);
                     }
                     else
                     {
@@ -314,7 +314,7 @@ namespace Privetra
 
             if (ddlSource.Items.Count < 1)
             {
-                ListItem item = new ListItem(SysInfo[0].ToString(), SysInfo[11].ToString());
+                ListItem item = new ListItem(SysInfo[0], SysInfo[11]);
                 ddlSource.Items.Add(item);
                 try
                 {           
@@ -328,8 +328,8 @@ namespace Privetra
                         {
                             sourceArray = i.Split('=');
                             item = new ListItem();
-                            item.Text = sourceArray[0].ToString();
-                            item.Value = sourceArray[1].ToString();
+                            item.Text = sourceArray[0];
+                            item.Value = sourceArray[1];
                             ddlSource.Items.Add(item);
                         }
                     }                    
@@ -443,7 +443,7 @@ namespace Privetra
             }
 
 
-            if (SysInfo[18].ToString() == "1")
+            if (SysInfo[18] == "1")
             {
                 getListBox();
                 
@@ -505,7 +505,7 @@ namespace Privetra
         protected void btnExecute_Click(object sender, EventArgs e)
         {
             if (Request.Form["chkContentId"] == null) return;
-            BatchArticle(ddlOper.SelectedValue, Request.Form["chkContentId"].ToString(), Convert.ToInt32(ddlColumn.SelectedValue));
+            BatchArticle(ddlOper.SelectedValue, Request.Form["chkContentId"], Convert.ToInt32(ddlColumn.SelectedValue));
         }
         #endregion
 

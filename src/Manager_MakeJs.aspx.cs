@@ -90,23 +90,22 @@ namespace Privetra
                     txtName.Text = dt.Rows[0][0].ToString();
                     txtInfo.Text = dt.Rows[0][1].ToString();
                     txtFileName.Text = dt.Rows[0][2].ToString();
-                    string t = dt.Rows[0][3].ToString();
-                    string[] sValue = t.Split('|');
+                    string[] sValue = dt.Rows[0][3].ToString().Split('|');
                     if (sValue.Length == 10)
                     {
-                        if (ddlColumn.Items.FindByValue(sValue[0].ToString()) != null)
+                        if (ddlColumn.Items.FindByValue(sValue[0]) != null)
                         {
-                            ddlColumn.Items.FindByValue(sValue[0].ToString()).Selected = true;
+                            ddlColumn.Items.FindByValue(sValue[0]).Selected = true;
                         }
-                        ddlStyle.Items.FindByValue(sValue[1].ToString()).Selected = true;
-                        txtNum.Text = sValue[2].ToString();
-                        ddlType.Items.FindByValue(sValue[3].ToString()).Selected = true;
-                        txtLen.Text = sValue[4].ToString();
-                        if (sValue[5].ToString() == "1") { chkColumn.Checked = true; }
-                        if (sValue[6].ToString() == "1") { chkDate.Checked = true; }
-                        txtRows.Text = sValue[7].ToString();
-                        txtPicWidth.Text = sValue[8].ToString();
-                        txtPicHeight.Text = sValue[9].ToString();
+                        ddlStyle.Items.FindByValue(sValue[1]).Selected = true;
+                        txtNum.Text = sValue[2];
+                        ddlType.Items.FindByValue(sValue[3]).Selected = true;
+                        txtLen.Text = sValue[4];
+                        if (sValue[5] == "1") { chkColumn.Checked = true; }
+                        if (sValue[6] == "1") { chkDate.Checked = true; }
+                        txtRows.Text = sValue[7];
+                        txtPicWidth.Text = sValue[8];
+                        txtPicHeight.Text = sValue[9];
                     }
                 }
             }
@@ -173,15 +172,14 @@ namespace Privetra
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 string fName = dt.Rows[i][0].ToString();
-                string Setting = dt.Rows[i][1].ToString();
-                string[] v = Setting.Split('|');
+                string[] v = dt.Rows[i][1].ToString().Split('|');
                 string sWhere = " ispass=1 and isdel=0";
                 string sOrder = " order by adddate desc";
-                if (v[0].ToString() != "0000")
+                if (v[0] != "0000")
                 {
-                    sWhere += " and ColumnCode like '" + v[0].ToString() + "%'";
+                    sWhere += " and ColumnCode like '" + v[0] + "%'";
                 }
-                switch (v[3].ToString())
+                switch (v[3])
                 {
                     case "1":
                         sWhere += " and istop=1";
@@ -195,32 +193,32 @@ namespace Privetra
                     default:
                         break;
                 }
-                if (v[1].ToString() == "4")
+                if (v[1] == "4")
                 {
                     sWhere += " and right(img,3)='jpg' and isimg=1";
                 }
-                DataTable dtTemp = base.GetDataTable("select top " + v[2].ToString() + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary from [xk_content] where " + sWhere + sOrder);
+                DataTable dtTemp = base.GetDataTable("select top " + v[2] + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary from [xk_content] where " + sWhere + sOrder);
                 string strTemp = "";
-                if (v[1].ToString() == "4")
+                if (v[1] == "4")
                 {
-                    strTemp = mk.ShowFlashImg(dtTemp, Convert.ToInt32(v[4].ToString()), Convert.ToInt32(v[8].ToString()), Convert.ToInt32(v[9].ToString()));
+                    strTemp = mk.ShowFlashImg(dtTemp, Convert.ToInt32(v[4]), Convert.ToInt32(v[8]), Convert.ToInt32(v[9]));
                 }
                 else
                 {
                     strTemp = "document.write('";
-                    switch (v[1].ToString())
+                    switch (v[1])
                     {
                         case "1":
-                            strTemp += mk.ShowInfoList(dtTemp, Convert.ToInt32(v[4].ToString()));
+                            strTemp += mk.ShowInfoList(dtTemp, Convert.ToInt32(v[4]));
                             break;
                         case "2":
-                            strTemp += mk.ShowImgList(dtTemp, Convert.ToInt32(v[5].ToString()), Convert.ToInt32(v[6].ToString()), Convert.ToInt32(v[4].ToString()), Convert.ToInt32(v[7].ToString()));
+                            strTemp += mk.ShowImgList(dtTemp, Convert.ToInt32(v[5]), Convert.ToInt32(v[6]), Convert.ToInt32(v[4]), Convert.ToInt32(v[7]));
                             break;
                         case "3":
-                            strTemp += mk.ShowImgInfoList(dtTemp, Convert.ToInt32(v[4].ToString()));
+                            strTemp += mk.ShowImgInfoList(dtTemp, Convert.ToInt32(v[4]));
                             break;
                         default:
-                            strTemp += mk.ShowTxtList(dtTemp, Convert.ToInt32(v[5].ToString()), Convert.ToInt32(v[6].ToString()), Convert.ToInt32(v[4].ToString()), Convert.ToInt32(v[7].ToString()));
+                            strTemp += mk.ShowTxtList(dtTemp, Convert.ToInt32(v[5]), Convert.ToInt32(v[6]), Convert.ToInt32(v[4]), Convert.ToInt32(v[7]));
                             break;
                     }
                     strTemp += "');";

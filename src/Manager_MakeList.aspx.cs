@@ -133,8 +133,8 @@ namespace Privetra
             MakeHtml ModHtml = new MakeHtml(ddlTemplate.SelectedValue);   //实例化模块
             // Prefixing "0" turns an empty setting into 0 instead of a parse error; but a page
             // size of 0 then makes the i % iPageSize below divide by zero.
-            int iPageSize = Convert.ToInt32("0" + SysInfo[10].ToString()); //每页显示数
-            string ChildCodeid =GetColumnFriend(id);//获取副栏目
+            int iPageSize = Convert.ToInt32("0" + SysInfo[10]); //每页显示数
+            string columnFriend =GetColumnFriend(id);//获取本栏目友情链接
 
             DataTable dt = GetDataTable("select id,title,Code,isout,outurl,CountNum,ViewNum,mangernum,StyleId,info from [XK_Column] where id=" + id);
             if (dt.Rows.Count > 0)
@@ -207,7 +207,7 @@ namespace Privetra
                     colNav += "回复</font></strong></a></td>";
                     colNav += "</tr></table>";
                     #endregion
-                    strOut.Append(ModHtml.Template[5].ToString());
+                    strOut.Append(ModHtml.Template[5]);
                     strOut.Replace("{$ColumnId$}", id);
                     strOut.Replace("{$ColumnName$}", dt.Rows[0][1].ToString());//栏目名称
                     strOut.Replace("{$ColumnInfo$}", dt.Rows[0][9].ToString());//栏目简介
@@ -217,7 +217,7 @@ namespace Privetra
                     // the nav and child placeholders are.
                     strOut = new StringBuilder(ModHtml.FindGetArticleTag(strOut.ToString()));
                     strOut.Replace("{$ColumnTitleNav$}", colNav);
-                    strOut.Replace("{$ColumnFriend$}",ChildCodeid);
+                    strOut.Replace("{$ColumnFriend$}",columnFriend);
                     strOut.Replace("{$ColumnChild$}", ColumnChild(id,dt.Rows[0][2].ToString()));
                     strOut.Replace("{$LoginBar$}", ModHtml.GetLoginBar("1"));
 
@@ -236,8 +236,8 @@ namespace Privetra
                     {
                         for (int j = 1; j < PageCount + 1; j++)
                         {
-                            string sl = strOut.ToString();
-                            string li = "";
+                            string pageStr = strOut.ToString();
+                            string topicList = "";
                             string sql= "select top " + iPageSize + " [ID],COLUMNID,COLUMNNAME,TITLE,TCOLOR,AddDate,IsImg,IsTop,Img,ViewNum,Summary " + sqlwh;
                             // The query pages with TOP and NOT IN. Page j skips the first
                             // iPageSize*(j-1) ids in the same order, so for example page 3 at 20
@@ -257,32 +257,32 @@ namespace Privetra
                                 switch (dt.Rows[0][8].ToString())//栏目风格
                                 {
                                     case "1":
-                                        li = li + "<div id='ArticleList'>" + ModHtml.ShowInfoList(ArtList, 50) + "</div>";
+                                        topicList = topicList + "<div id='ArticleList'>" + ModHtml.ShowInfoList(ArtList, 50) + "</div>";
                                         break;
                                     case "2":
-                                        li = li + "<div id='ArticleList'>" + ModHtml.ShowImgList(ArtList, 0, 0, 16, 4) + "</div>";
+                                        topicList = topicList + "<div id='ArticleList'>" + ModHtml.ShowImgList(ArtList, 0, 0, 16, 4) + "</div>";
                                         break;
                                     case "3":
-                                        li = li + "<div id='ArticleList'>" + ModHtml.ShowImgInfoList(ArtList, 50) + "</div>";
+                                        topicList = topicList + "<div id='ArticleList'>" + ModHtml.ShowImgInfoList(ArtList, 50) + "</div>";
                                         break;
                                     default:
-                                        li = li + "<div id='ArticleList'>" + ModHtml.ShowTxtList(ArtList, 0, 1, 60, 1) + "</div>";
+                                        topicList = topicList + "<div id='ArticleList'>" + ModHtml.ShowTxtList(ArtList, 0, 1, 60, 1) + "</div>";
                                         break;
                                 }
-                                // Each page starts again from the filled template, because sl is
+                                // Each page starts again from the filled template, because pageStr is
                                 // copied from strOut on every pass.
-                                sl = sl.Replace("{$TopicList$}", li);
-                                sl = sl.Replace("{$PageNumNav$}", getPageNav(j, PageCount, "Article_" + id+"_"+Field+"_"+Order+"_"));
+                                pageStr = pageStr.Replace("{$TopicList$}", topicList);
+                                pageStr = pageStr.Replace("{$PageNumNav$}", getPageNav(j, PageCount, "Article_" + id+"_"+Field+"_"+Order+"_"));
                                 // This rebasing runs after the list and the nav are inserted, so
                                 // the links they produce are rewritten too.
-                                sl = sl.Replace("ArticleList/", "../ArticleList/");
-                                sl = sl.Replace("ArticleView/", "../ArticleView/");
-                                sl = sl.Replace("js/", "../js/");
-                                sl = sl.Replace("pic/", "../pic/");
-                                sl = sl.Replace("images/", "../Images/");
+                                pageStr = pageStr.Replace("ArticleList/", "../ArticleList/");
+                                pageStr = pageStr.Replace("ArticleView/", "../ArticleView/");
+                                pageStr = pageStr.Replace("js/", "../js/");
+                                pageStr = pageStr.Replace("pic/", "../pic/");
+                                pageStr = pageStr.Replace("images/", "../Images/");
                                 fileName = Request.PhysicalApplicationPath + "\\ArticleList\\Article_" + id + "_"+Field+"_"+Order+"_" + j + ".Htm";
                                 sw = new StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("GB2312"));
-                                sw.Write(sTop + sl + sFoot);
+                                sw.Write(sTop + pageStr + sFoot);
                                 sw.Close();
                             }
                         }
@@ -314,12 +314,12 @@ namespace Privetra
         /// </summary>
         private string ColumnChild(string id, string ColumnCode)
         {
-            string sup = ColumnCode.Substring(0, 4).ToString();
+            string topCode = ColumnCode.Substring(0, 4);
             int dashsum = 0;
             string dash = string.Empty;
             // Besides this section's subtree, the query also returns every top-level column
             // (Len(code)=4).
-            DataTable dt = GetDataTable("select id,title,code,countNum from [xk_Column] Where Left(code,4) Like '" + sup + "' Or Len(code)=4 Order By code");
+            DataTable dt = GetDataTable("select id,title,code,countNum from [xk_Column] Where Left(code,4) Like '" + topCode + "' Or Len(code)=4 Order By code");
             StringBuilder sb = new StringBuilder();
             sb.Append("<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" bordercolor=\"#111111\">");
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -342,10 +342,10 @@ namespace Privetra
             return sb.ToString();
         }
         /// <summary>
-        /// Http is the file prefix up to the page number, such as "Article_5_AddDate_Desc_"; links
-        /// are formed as Http + n + ".Htm".
+        /// filePrefix is the file name up to the page number, such as "Article_5_AddDate_Desc_"; links
+        /// are formed as filePrefix + n + ".Htm".
         /// </summary>
-        private string getPageNav(int iCurrentPage, int iPageCount,string Http)
+        private string getPageNav(int iCurrentPage, int iPageCount,string filePrefix)
         {
             string strOut = ""; //设置首页与上一页
             // On the first page, "first" and "previous" are shown as grey text without links.
@@ -355,15 +355,15 @@ namespace Privetra
             }
             else
             {
-                strOut += "&nbsp;<a href='" + Http + "1.Htm'><font color=\"#800000\">[首页]</font></a>";
-                strOut += "&nbsp;<a href='" + Http + (iCurrentPage - 1) + ".Htm'><font color=\"#800000\">[上一页]</font></a>";
+                strOut += "&nbsp;<a href='" + filePrefix + "1.Htm'><font color=\"#800000\">[首页]</font></a>";
+                strOut += "&nbsp;<a href='" + filePrefix + (iCurrentPage - 1) + ".Htm'><font color=\"#800000\">[上一页]</font></a>";
             }
 
             strOut += "&nbsp;";//设置下一页与尾页
             if (iCurrentPage < iPageCount)
             {
-                strOut += "<a href='" + Http + (iCurrentPage + 1) + ".Htm'><font color=\"#800000\">[下一页]</font></a>";
-                strOut += "&nbsp;<a href='" + Http + iPageCount + ".Htm'><font color=\"#800000\">[尾页]</font></a>";
+                strOut += "<a href='" + filePrefix + (iCurrentPage + 1) + ".Htm'><font color=\"#800000\">[下一页]</font></a>";
+                strOut += "&nbsp;<a href='" + filePrefix + iPageCount + ".Htm'><font color=\"#800000\">[尾页]</font></a>";
             }
             else
             {
@@ -372,7 +372,7 @@ namespace Privetra
             strOut += "&nbsp;&nbsp;" + iCurrentPage + "/" + iPageCount + "&nbsp;&nbsp;";
 
             // The GO box only goes to pages from 1 to iPageCount and ignores any other input.
-            strOut += "<INPUT TYPE=text class=iptA size=3 value=" + iCurrentPage + " onmouseover='this.focus();this.select()' NAME=PGNumber> <INPUT TYPE=button id=button1 name=button1 class=btnA value=GO onclick=\"if(document.all.PGNumber.value>0 && document.all.PGNumber.value<="+iPageCount+"){window.location='" + Http + "'+document.all.PGNumber.value+'.Htm'}\" onmouseover='this.focus()' onfocus='this.blur()'>&nbsp;";
+            strOut += "<INPUT TYPE=text class=iptA size=3 value=" + iCurrentPage + " onmouseover='this.focus();this.select()' NAME=PGNumber> <INPUT TYPE=button id=button1 name=button1 class=btnA value=GO onclick=\"if(document.all.PGNumber.value>0 && document.all.PGNumber.value<="+iPageCount+"){window.location='" + filePrefix + "'+document.all.PGNumber.value+'.Htm'}\" onmouseover='this.focus()' onfocus='this.blur()'>&nbsp;";
             return strOut;
         }
     }

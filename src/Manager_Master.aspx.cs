@@ -104,16 +104,15 @@ namespace Privetra
             plAdd.Visible = false;
             plList.Visible = false;
             plEdit.Visible = true;
-            string[,] fv = leftMenu();
+            string[,] nav = leftMenu();
             string master_id = gvMasterList.DataKeys[e.NewEditIndex].Value.ToString();
             hfMasterSettingId.Value = master_id;
             string master_power = GetValueByKey("setting", "xk_Master", "Master_id=" + master_id);
             string master_column_power = GetValueByKey("Column_Setting", "xk_Master", "Master_id=" + master_id);
-            DataTable dt = new DataTable();
             System.Text.StringBuilder sb = new StringBuilder();
             sb.Append("<table width='98%' cellpadding=\"5\" cellspacing=\"0\" border=\"0\" class=tableBorder>");
             sb.Append("<tr><th colspan=\"2\" align=\"left\">&nbsp;栏目管理权限设定</th></tr>");
-            dt = GetDataTable("select id,title,code from [xk_Column] order by code");
+            DataTable dt = GetDataTable("select id,title,code from [xk_Column] order by code");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 sb.Append("<tr onmouseover=this.style.backgroundColor='E4E8EF' onmouseout=this.style.backgroundColor=''><td align=\"left\">" + getColumnListName(dt.Rows[i][1].ToString(), dt.Rows[i][2].ToString()) + "</td>");
@@ -140,13 +139,13 @@ namespace Privetra
                 sb.Append("></td></tr>");
             }
             sb.Append("<tr><th colspan=\"2\" align=\"left\">&nbsp;后台管理权限设定</th></tr>");
-            for (int i = 0; i < fv.GetLength(0); i++)
+            for (int i = 0; i < nav.GetLength(0); i++)
             {
-                sb.Append("<tr><td height=25 class=forumRowHighlight colspan=2 align=left>&nbsp;" + fv[i,0] + "</td></tr>");
+                sb.Append("<tr><td height=25 class=forumRowHighlight colspan=2 align=left>&nbsp;" + nav[i,0] + "</td></tr>");
                 sb.Append("<tr><td height=20 class=forumrow colspan=2 align=left>");
-                for (int u = 1; u < fv.GetLength(1); u++)
+                for (int u = 1; u < nav.GetLength(1); u++)
                 {
-                    if (fv[i, u] == null)
+                    if (nav[i, u] == null)
                         break;
                     else
                     {
@@ -155,7 +154,7 @@ namespace Privetra
                         {
                             sb.Append(" checked");
                         }
-                        sb.Append(">" + i.ToString() + u.ToString() + "." + fv[i, u]);
+                        sb.Append(">" + i.ToString() + u.ToString() + "." + nav[i, u]);
                         if (u % 5 == 0)
                         {
                             sb.Append("<br><br>");
@@ -171,7 +170,7 @@ namespace Privetra
         {
             string id = hfMasterId.Value;
             string pass = txtMasterPass.Text.Trim();
-            if (pass != "") { pass = FormsAuthentication.HashPasswordForStoringInConfigFile(txtMasterPass.Text, "MD5").ToString().ToLower().Substring(8, 16); }
+            if (pass != "") { pass = FormsAuthentication.HashPasswordForStoringInConfigFile(txtMasterPass.Text, "MD5").ToLower().Substring(8, 16); }
             if (Page.IsValid)
             {
                 if (id == "0")
@@ -189,7 +188,7 @@ namespace Privetra
         }
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            if (hfMasterId.Value.ToString() == "0")
+            if (hfMasterId.Value == "0")
             {
                 if (Convert.ToInt32(GetValueByKey("count(*)", "xk_Master", "Master_name='" + SafeRequest(txtMasterName.Text) + "'")) > 0)
                 {
@@ -227,13 +226,13 @@ namespace Privetra
             string master_column_power=",";
             if (Request.Form["admin_power"] != null)
             {
-                master_power = "," + Request.Form["admin_power"].ToString().Replace("'", "''") + ",";
+                master_power = "," + Request.Form["admin_power"].Replace("'", "''") + ",";
             }
             if (Request.Form["power"] != null)
             {
-                master_column_power = "," + Request.Form["power"].ToString().Replace("'", "''") + ",";
+                master_column_power = "," + Request.Form["power"].Replace("'", "''") + ",";
             }
-            string id = hfMasterSettingId.Value.ToString();
+            string id = hfMasterSettingId.Value;
             if (id != "0" && id != "" && IsNumeric(id))
             {
                 ExecuteSql("update [xk_Master] set Setting='" + master_power + "',Column_Setting='" + master_column_power + "' where Master_id=" + id);

@@ -117,7 +117,7 @@ public partial class Manager_Member : Admin
     protected void btnSave_Click(object sender, EventArgs e)
     {
         int id = Convert.ToInt32(hfId.Value);
-        string ResetPW = txtAnswer.Text.Trim().Length == 0 ? "" : System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(SafeRequest(txtAnswer.Text.Trim()), "MD5").ToString().ToLower().Substring(8, 16);
+        string ResetPW = txtAnswer.Text.Trim().Length == 0 ? "" : System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(SafeRequest(txtAnswer.Text.Trim()), "MD5").ToLower().Substring(8, 16);
 
         string strEdit = "update [xk_user] set sex=" + SqlLiteral(rblSex.SelectedValue) + ",User_Group=" + SqlLiteral(ddlEditGroup.SelectedValue) + ",state=" + SqlLiteral(rblLogin.SelectedValue);
         if (ResetPW.Length > 0)

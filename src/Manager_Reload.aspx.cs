@@ -37,12 +37,12 @@ namespace Privetra
             ExecuteSql("update [XK_Content] left join [XK_Column] c on [XK_Content].columnid=c.id set [XK_Content].columncode=c.code,[XK_Content].ColumnName=c.Title");
             DataTable dt = GetDataTable("select id from [xk_column]");
             int n = dt.Rows.Count;
-            int x, y;
+            int passNum, waitNum;
             for (int i = 0; i < n; i++)
             {
-                x = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "columnid=" + dt.Rows[i][0].ToString() + " and isdel=0 and ispass=1"));
-                y = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "columnid=" + dt.Rows[i][0].ToString() + " and isdel=0 and ispass=0"));
-                ExecuteSql("update xk_column set countnum=" + x.ToString() + ",mangernum=" + y.ToString() + " where id=" + dt.Rows[i][0].ToString());
+                passNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "columnid=" + dt.Rows[i][0].ToString() + " and isdel=0 and ispass=1"));
+                waitNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "columnid=" + dt.Rows[i][0].ToString() + " and isdel=0 and ispass=0"));
+                ExecuteSql("update xk_column set countnum=" + passNum.ToString() + ",mangernum=" + waitNum.ToString() + " where id=" + dt.Rows[i][0].ToString());
                 processBar(i, n);
             }
         }
@@ -52,20 +52,20 @@ namespace Privetra
             processBar(0, 10);
             StreamWriter sw;
             StringBuilder JsString = new StringBuilder();
-            StringBuilder JsString_p=new StringBuilder();
-            string Kwd = "";
-            string signs = SysInfo[11].ToString();
-            if (signs.Substring(signs.Length - 1, 1) != "/")
+            StringBuilder HtmlJsString=new StringBuilder();
+            string fileName = "";
+            string siteUrl = SysInfo[11];
+            if (siteUrl.Substring(siteUrl.Length - 1, 1) != "/")
             {
-                signs += "/";
+                siteUrl += "/";
             }
             JsString.Append("mmenubg='efefef';mmenucolor='#eeeeee';mfontcolor='#000000';mmenuoutcolor='#aaaaaa';mmenuincolor='#aaaaaa';mmenuoutbordercolor='#ffffff';mmenuinbordercolor='#444444';mmidoutcolor='#CCCCFE';mmidincolor='#CCCCFE';mmenuovercolor='#FFFFFF';mitemedge='0';msubedge='1';mmenuunitwidth=66;mmenuitemwidth=120;mmenuheight=20;mmenuwidth='100%';mmenuadjust=0;mmenuadjustV=0;mfonts='font-family:宋体; font-size: 9pt; color: #000000; ';mcursor='hand';");
             JsString.Append("mpmenu1=new mMenu('首页','Default.aspx','self','','','','');");
             JsString.Append("mpmenu1.addItem(new mMenuItem('<img src=images/ye.gif> 图片文章','Img_List.aspx','self',false,'图片文章',null,'','','',''));");
             JsString.Append("mpmenu1.addItem(new mMenuItem('<img src=images/ye.gif> 站内搜索','Search.aspx','self',false,'站内搜索',null,'','','',''));");
-            JsString_p.Append("mpmenu1=new mMenu('首页','" + signs + "Default.htm','self','','','','');");
-            JsString_p.Append("mpmenu1.addItem(new mMenuItem('<img src=" + signs + "images/ye.gif> 图片文章','" + signs + "Img_List.aspx','self',false,'图片文章',null,'','','',''));");
-            JsString_p.Append("mpmenu1.addItem(new mMenuItem('<img src=" + signs + "images/ye.gif> 站内搜索','" + signs + "Search.aspx','self',false,'站内搜索',null,'','','',''));");
+            HtmlJsString.Append("mpmenu1=new mMenu('首页','" + siteUrl + "Default.htm','self','','','','');");
+            HtmlJsString.Append("mpmenu1.addItem(new mMenuItem('<img src=" + siteUrl + "images/ye.gif> 图片文章','" + siteUrl + "Img_List.aspx','self',false,'图片文章',null,'','','',''));");
+            HtmlJsString.Append("mpmenu1.addItem(new mMenuItem('<img src=" + siteUrl + "images/ye.gif> 站内搜索','" + siteUrl + "Search.aspx','self',false,'站内搜索',null,'','','',''));");
             DataTable dtS,dtS1,dtS2;
             int iSub=1;
             //一级栏目
@@ -73,7 +73,7 @@ namespace Privetra
 			for (int i = 0; i < dtS.Rows.Count; i++)
 			{
                 JsString.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "','ArticleList.aspx?id=" + dtS.Rows[i][0].ToString() + "','self','','','','');");
-                JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS.Rows[i][0].ToString() + "_AddDate_Desc_1.Htm','self','','','','');");
+                HtmlJsString.Append("mpmenu" + Convert.ToString(i + 2) + "=new mMenu('" + MakeHtml.ScriptText(dtS.Rows[i][1].ToString()) + "','" + siteUrl + "ArticleList/Article_" + dtS.Rows[i][0].ToString() + "_AddDate_Desc_1.Htm','self','','','','');");
 				dtS1 = GetDataTable("select id,title,code from [xk_Column] where len(code)=8 and left(code,4)='" + dtS.Rows[i][2].ToString() + "' order by code");
 				//二级栏目
 				for (int j = 0; j < dtS1.Rows.Count; j++)
@@ -83,34 +83,34 @@ namespace Privetra
 					if (dtS2.Rows.Count < 1)
 					{
                         JsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'" + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "',null,'','','',''));");
-                        JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=" + signs + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "',null,'','','',''));");
+                        HtmlJsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(new mMenuItem('<img src=" + siteUrl + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + siteUrl + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "',null,'','','',''));");
 					}
 					else
 					{
                         JsString.Append("msub" + iSub + "=new mMenuItem('<img src=images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','ArticleList.aspx?id=" + dtS1.Rows[j][0].ToString() + "','self',false,'','1','','','','');");
-                        JsString_p.Append("msub" + iSub + "=new mMenuItem('<img src=" + signs + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'','1','','','','');");
+                        HtmlJsString.Append("msub" + iSub + "=new mMenuItem('<img src=" + siteUrl + "images/ye.gif> " + MakeHtml.ScriptText(dtS1.Rows[j][1].ToString()) + "','" + siteUrl + "ArticleList/Article_" + dtS1.Rows[j][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'','1','','','','');");
 						//添加二级带三级菜单内容
 						for (int k = 0; k < dtS2.Rows.Count; k++)
 						{
                             JsString.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=images/doc.gif> " + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "','ArticleList.aspx?id=" + dtS2.Rows[k][0].ToString() + "','self',false,'" + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "',null,'','','',''));");
-                            JsString_p.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=" + signs + "images/doc.gif> " + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "','" + signs + "ArticleList/Article_" + dtS2.Rows[k][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "',null,'','','',''));");
+                            HtmlJsString.Append("msub" + iSub + ".addsubItem(new mMenuItem('<img src=" + siteUrl + "images/doc.gif> " + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "','" + siteUrl + "ArticleList/Article_" + dtS2.Rows[k][0].ToString() + "_AddDate_Desc_1.Htm','self',false,'" + MakeHtml.ScriptText(dtS2.Rows[k][1].ToString()) + "',null,'','','',''));");
 						}
                         JsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(msub" + iSub + ");");
-                        JsString_p.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(msub" + iSub + ");");
+                        HtmlJsString.Append("mpmenu" + Convert.ToString(i + 2) + ".addItem(msub" + iSub + ");");
                         iSub = iSub + 1;
 					}
 				}
             }
             JsString.Append("mwritetodocument();");
-            JsString_p.Append("mwritetodocument();");
+            HtmlJsString.Append("mwritetodocument();");
             processBar(1, 3);
-            Kwd = Request.PhysicalApplicationPath + "\\js\\menu1.js";
-            sw = new StreamWriter(Kwd, false, System.Text.Encoding.GetEncoding("utf-8"));
+            fileName = Request.PhysicalApplicationPath + "\\js\\menu1.js";
+            sw = new StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("utf-8"));
             sw.Write(JsString.ToString());
             sw.Close();
-            Kwd = Request.PhysicalApplicationPath + "\\js\\menu.js";
-            sw = new StreamWriter(Kwd, false, System.Text.Encoding.GetEncoding("utf-8"));
-            sw.Write(JsString_p.ToString());
+            fileName = Request.PhysicalApplicationPath + "\\js\\menu.js";
+            sw = new StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("utf-8"));
+            sw.Write(HtmlJsString.ToString());
             sw.Close();
             //友情连接
 
@@ -143,16 +143,16 @@ namespace Privetra
                 }
             }
             JsString.Append("document.write(\"</tr></table>\");");
-            Kwd = Request.PhysicalApplicationPath + "\\js\\friend.js";
-            sw = new StreamWriter(Kwd, false, System.Text.Encoding.GetEncoding("utf-8"));
+            fileName = Request.PhysicalApplicationPath + "\\js\\friend.js";
+            sw = new StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("utf-8"));
             sw.Write(JsString.ToString());
             sw.Close();
             iSub = 0;
             string imgUrl="''";
             string imgtext="''";
             string imgLink = "''";
-            Kwd = Request.PhysicalApplicationPath + "\\js\\news-img.js";
-            sw = new StreamWriter(Kwd, false, System.Text.Encoding.GetEncoding("utf-8"));
+            fileName = Request.PhysicalApplicationPath + "\\js\\news-img.js";
+            sw = new StreamWriter(fileName, false, System.Text.Encoding.GetEncoding("utf-8"));
             dtS = GetDataTable("select top 6 id,title,img from [xk_Content] where right(img,3)='jpg' and ispass=1 and isImg=1 and isdel=0 order by id desc");
             for (int i = 0; i < dtS.Rows.Count; i++)
             {
@@ -191,18 +191,18 @@ namespace Privetra
 
         protected void Button3_Click(object sender, EventArgs e)
         {
-            int n1 = Convert.ToInt32(GetValueByKey("count(id)", "XK_Column", "id>0"));
-            int n2 = Convert.ToInt32(GetValueByKey("count(id)", "XK_User", "id>0"));
-            int n3 = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "ispass=1 and isdel=0"));
-            int n4 = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "ispass=0 and isdel=0"));
-            int n5 = Convert.ToInt32(GetValueByKey("count(id)", "XK_Review", "ispass=1"));
-            ExecuteSql("update [XK_System] set reguser=" + n2 + ",TopicNum=" + n3 + ",ColumnNum=" + n1 + ",MangerTopicNum=" + n4 + ",ReviewNum=" + n5 + "");
+            int columnNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Column", "id>0"));
+            int userNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_User", "id>0"));
+            int topicNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "ispass=1 and isdel=0"));
+            int mangerTopicNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Content", "ispass=0 and isdel=0"));
+            int reviewNum = Convert.ToInt32(GetValueByKey("count(id)", "XK_Review", "ispass=1"));
+            ExecuteSql("update [XK_System] set reguser=" + userNum + ",TopicNum=" + topicNum + ",ColumnNum=" + columnNum + ",MangerTopicNum=" + mangerTopicNum + ",ReviewNum=" + reviewNum + "");
             DataTable dt = GetDataTable("select id from [xk_usergroup]");
             int count = dt.Rows.Count;
             for (int i = 0; i < count; i++)
             {
-                n1 = Convert.ToInt32(GetValueByKey("iif(count(id)=null,0,count(id))", "XK_User", "user_group=" + dt.Rows[i][0].ToString()));
-                ExecuteSql("update xk_usergroup set usertotal=" + n1.ToString() + " where id=" + dt.Rows[i][0].ToString());
+                userNum = Convert.ToInt32(GetValueByKey("iif(count(id)=null,0,count(id))", "XK_User", "user_group=" + dt.Rows[i][0].ToString()));
+                ExecuteSql("update xk_usergroup set usertotal=" + userNum.ToString() + " where id=" + dt.Rows[i][0].ToString());
                 processBar(i, count);
             }
         }

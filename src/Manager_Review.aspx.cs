@@ -28,7 +28,6 @@ namespace Privetra
         {
             Admin_Nav();
             chkPower(Session["Master_Power"].ToString(), "13,");
-            string action = q("action");
             if (!IsPostBack)
             {
                 getList();
@@ -39,12 +38,12 @@ namespace Privetra
         {
             plEdit.Visible = false;
             plList.Visible = true;
-            string action = q("d");
+            string sDate = q("d");
             int isEdit = q("e") == "" ? 2 : Convert.ToInt32("0" + q("e"));
             int page = Convert.ToInt32("0" + q("page"));
             string sAction = q("action");
             int aId = Convert.ToInt32("0" + q("aid"));
-            ReviewList(sAction, aId, action, isEdit, page);
+            ReviewList(sAction, aId, sDate, isEdit, page);
         }
 
         private void ReviewList(string Action, int aId, string sdate, int isEdit, int page)
@@ -132,36 +131,35 @@ namespace Privetra
         protected void btnExecute_Click(object sender, EventArgs e)
         {
             if (Request.Form["chkContentId"] == null) { return; }
-            BatchReview(ddlOper.SelectedValue, Request.Form["chkContentId"].ToString());
+            BatchReview(ddlOper.SelectedValue, Request.Form["chkContentId"]);
         }
 
         private void BatchReview(string oper, string ids)
         {
-            string strTemp = ids;
-            string[] aa = strTemp.Split(',');
+            string[] idArr = ids.Split(',');
             if (oper == "pass")
             {
-                for (int i = 0; i < aa.Length; i++)
+                for (int i = 0; i < idArr.Length; i++)
                 {
-                    if (!IsNumeric(aa[i].ToString().Trim())) { continue; }
-                    ExecuteSql("update [xk_Review] set ispass=1 where id=" + aa[i].ToString().Trim());
+                    if (!IsNumeric(idArr[i].Trim())) { continue; }
+                    ExecuteSql("update [xk_Review] set ispass=1 where id=" + idArr[i].Trim());
                 }
             }
             else if (oper == "nopass")
             {
-                for (int i = 0; i < aa.Length; i++)
+                for (int i = 0; i < idArr.Length; i++)
                 {
-                    if (!IsNumeric(aa[i].ToString().Trim())) { continue; }
-                    ExecuteSql("update [xk_Review] set ispass=0 where id=" + aa[i].ToString().Trim());
+                    if (!IsNumeric(idArr[i].Trim())) { continue; }
+                    ExecuteSql("update [xk_Review] set ispass=0 where id=" + idArr[i].Trim());
                 }
             }
             else if (oper == "del")
             {
-                for (int i = 0; i < aa.Length; i++)
+                for (int i = 0; i < idArr.Length; i++)
                 {
-                    if (!IsNumeric(aa[i].ToString().Trim())) { continue; }
-                    string postId = GetValueByKey("ArticleId", "xk_Review", "id=" + aa[i].ToString().Trim());
-                    ExecuteSql("delete from [xk_Review] where id=" + aa[i].ToString().Trim());
+                    if (!IsNumeric(idArr[i].Trim())) { continue; }
+                    string postId = GetValueByKey("ArticleId", "xk_Review", "id=" + idArr[i].Trim());
+                    ExecuteSql("delete from [xk_Review] where id=" + idArr[i].Trim());
                     if (postId != "")
                     {
                         ExecuteSql("update [xk_Content] set commentNum=commentNum-1 where id=" + postId);

@@ -60,13 +60,12 @@ namespace Privetra
             {
                 return;
             }
-            string chkcontentid=Request.Form["chkContentId"].ToString();
-            string[] str=chkcontentid.Split(',');
+            string[] ids=Request.Form["chkContentId"].Split(',');
             int groupId;
             bool validGroup = int.TryParse(ddlGroup.SelectedValue, out groupId);
-            for(int i=0;i<str.Length;i++){
+            for(int i=0;i<ids.Length;i++){
                 int userId;
-                if (validGroup && int.TryParse(str[i].ToString().Trim(), out userId))
+                if (validGroup && int.TryParse(ids[i].Trim(), out userId))
                 {
                     ExecuteSql("update [XK_user] set [user_group]=" + groupId + " where Id=" + userId);
                 }

@@ -41,17 +41,17 @@ public partial class Register : BasicPage
         if (Page.IsValid)
         {
             string uName = this.SafeRequest(txtName.Text);
-            string uPass = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPass.Text, "MD5").ToString().ToLower().Substring(8, 16);
+            string uPass = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPass.Text, "MD5").ToLower().Substring(8, 16);
             string uEmail = this.SafeRequest(txtEmail.Text);
             string uquestion = this.SafeRequest(txtQuestion.Text);
-            string uanswer = FormsAuthentication.HashPasswordForStoringInConfigFile(txtAnswer.Text, "MD5").ToString().ToLower().Substring(8, 16);
+            string uanswer = FormsAuthentication.HashPasswordForStoringInConfigFile(txtAnswer.Text, "MD5").ToLower().Substring(8, 16);
             string usex = rblSex.SelectedValue;
             string url = this.SafeRequest(txtUrl.Text);
             string uname = this.SafeRequest(txtUname.Text);
             string birthday = "1990-1-1";
             if (Request.Form["date1"] != "")
             {
-                birthday = Request.Form["date1"].ToString().Replace("'", "''");
+                birthday = Request.Form["date1"].Replace("'", "''");
             }
             long qq, icq;
             string ucqq = long.TryParse(txtQq.Text, out qq) ? qq.ToString() : "0";

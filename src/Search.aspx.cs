@@ -75,7 +75,7 @@ public partial class Search : BasicPage
         gvArticleList.DataKeyNames = new string[] { "id" };
         gvArticleList.DataBind();
         string[] paras = { "t", "c", "keys" };
-        string[] values = {t.ToString(),c.ToString(),keys };
+        string[] values = {t,c,keys };
         ltPageNav.Text = this.PageList(size, total, page, paras, values);
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -71,7 +71,7 @@ public partial class UserInfo : BasicPage
         string birthday = "1990-1-1";
         if (Request.Form["date1"] != "")
         {
-            birthday = Request.Form["date1"].ToString().Replace("'", "''");
+            birthday = Request.Form["date1"].Replace("'", "''");
         }
         long qq, icq;
         string ucqq = long.TryParse(txtQq.Text, out qq) ? qq.ToString() : "0";
@@ -96,7 +96,7 @@ public partial class UserInfo : BasicPage
     }
     protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
     {
-        int iRe = Convert.ToInt32(this.GetValueByKey("count(*)", "xk_User", "id=" + uId + " and reg_pass='" + FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value, "MD5").ToString().ToLower().Substring(8, 16) + "'"));
+        int iRe = Convert.ToInt32(this.GetValueByKey("count(*)", "xk_User", "id=" + uId + " and reg_pass='" + FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value, "MD5").ToLower().Substring(8, 16) + "'"));
         if (iRe == 0)
         {
             args.IsValid = false;
@@ -108,7 +108,7 @@ public partial class UserInfo : BasicPage
     }
     protected void CustomValidator3_ServerValidate(object source, ServerValidateEventArgs args)
     {
-        int iRe = Convert.ToInt32(this.GetValueByKey("count(*)", "xk_User", "id=" + uId + " and answer='" + FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value, "MD5").ToString().ToLower().Substring(8, 16) + "'"));
+        int iRe = Convert.ToInt32(this.GetValueByKey("count(*)", "xk_User", "id=" + uId + " and answer='" + FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value, "MD5").ToLower().Substring(8, 16) + "'"));
         if (iRe == 0)
         {
             args.IsValid = false;
@@ -122,7 +122,7 @@ public partial class UserInfo : BasicPage
     {
         if (IsValid)
         {
-            this.ExecuteSql("update [xk_user] set reg_pass='" + FormsAuthentication.HashPasswordForStoringInConfigFile(txtNewPass.Text, "MD5").ToString().ToLower().Substring(8, 16) + "' where id=" + uId);
+            this.ExecuteSql("update [xk_user] set reg_pass='" + FormsAuthentication.HashPasswordForStoringInConfigFile(txtNewPass.Text, "MD5").ToLower().Substring(8, 16) + "' where id=" + uId);
             lblSucess.Visible = true;
         }
     }

@@ -79,15 +79,15 @@ namespace Privetra
             {
                 setting = "0,0,8|23,1,10,10,1,1,1,1,0,".Split(',');
             }
-            this.txtOpenTime.Text = setting[2].ToString();
-            this.rblIsClose.Items.FindByValue(setting[3].ToString()).Selected = true;
-            this.txtVote.Text = setting[4].ToString();
-            this.txtReview.Text = setting[5].ToString();
-            this.rblReview.Items.FindByValue(setting[6].ToString()).Selected = true;
-            this.rblchkReview.Items.FindByValue(setting[7].ToString()).Selected = true;
-            this.rblPost.Items.FindByValue(setting[8].ToString()).Selected = true;
-            this.rblchkPost.Items.FindByValue(setting[9].ToString()).Selected = true;
-            this.txtNum.Text = setting[10].ToString();
+            this.txtOpenTime.Text = setting[2];
+            this.rblIsClose.Items.FindByValue(setting[3]).Selected = true;
+            this.txtVote.Text = setting[4];
+            this.txtReview.Text = setting[5];
+            this.rblReview.Items.FindByValue(setting[6]).Selected = true;
+            this.rblchkReview.Items.FindByValue(setting[7]).Selected = true;
+            this.rblPost.Items.FindByValue(setting[8]).Selected = true;
+            this.rblchkPost.Items.FindByValue(setting[9]).Selected = true;
+            this.txtNum.Text = setting[10];
         }
         private void getList()
         {
@@ -98,11 +98,11 @@ namespace Privetra
             this.gvList.DataKeyNames = new string[] { "id" };
             this.gvList.DataBind();
         }
-        protected void gvArticleList_RowDataBound(object sender, GridViewRowEventArgs e)
+        protected void gvList_RowDataBound(object sender, GridViewRowEventArgs e)
         {
             base.gvRowAddFun(ref e, 3, 1);
         }
-        protected void gvArticleList_RowDeleting(object sender, GridViewDeleteEventArgs e)
+        protected void gvList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             int ID = Convert.ToInt32(this.gvList.DataKeys[e.RowIndex].Value);
             if (ID < 5)

@@ -8,7 +8,7 @@
     <tr><th>用户组管理 <a href="Usergroup.aspx?action=add" style="color:#fff">添加</a></th></tr>
     <tr><td>
     <asp:GridView ID="gvList" runat="server" AutoGenerateColumns="False" Width="100%"
-        OnRowDataBound="gvArticleList_RowDataBound" OnRowDeleting="gvArticleList_RowDeleting">
+        OnRowDataBound="gvList_RowDataBound" OnRowDeleting="gvList_RowDeleting">
         <Columns>
             <asp:BoundField DataField="id" HeaderText="编号" />
             <asp:BoundField DataField="groupname" HeaderText="用户组" />
