@@ -62,12 +62,12 @@ namespace Privetra
             if (!int.TryParse(selectColumn, out columnId)) { Response.End(); }
             String selectColumnName = "", selectColumncode = "";
             string type = "0";
-            DataTable tempTable1 = GetDataTable("select title,code,type from [xk_Column] where id=" + selectColumn);
-            if (tempTable1.Rows.Count > 0)
+            DataTable columnTable = GetDataTable("select title,code,type from [xk_Column] where id=" + selectColumn);
+            if (columnTable.Rows.Count > 0)
             {
-                selectColumnName = tempTable1.Rows[0][0].ToString();
-                selectColumncode = tempTable1.Rows[0][1].ToString();
-                type = tempTable1.Rows[0][2].ToString();
+                selectColumnName = columnTable.Rows[0][0].ToString();
+                selectColumncode = columnTable.Rows[0][1].ToString();
+                type = columnTable.Rows[0][2].ToString();
             }
             else
             {

@@ -68,7 +68,7 @@ public class Manager_MakeView : Privetra.Admin
     private void MakeView(int stype)
     {
         string Id1 = txtId1.Text;
-        string Id2 = txtId2.Text; ;
+        string Id2 = txtId2.Text;
         string colCode = ddlColumn.SelectedValue;
         string tempId = ddlTemplate.SelectedValue;
         string Date1 = Request.Form["date1"].ToString();

@@ -32,8 +32,8 @@ namespace Privetra
         {
             plList.Visible = true;
             plEdit.Visible = false;
-            DataTable dtColumn = GetDataTable("select a.id as id,linkname,linkimgpath,linkurl,iif(columnId=0,'首页',b.title) as title,a.ordernum as ordernum,iif(a.state=true,'通过','未审核') as state from [XK_FriendLink] a left join [XK_Column] b on a.columnid=b.id order by columnid,ordernum desc");
-            gvList.DataSource = dtColumn;
+            DataTable dt = GetDataTable("select a.id as id,linkname,linkimgpath,linkurl,iif(columnId=0,'首页',b.title) as title,a.ordernum as ordernum,iif(a.state=true,'通过','未审核') as state from [XK_FriendLink] a left join [XK_Column] b on a.columnid=b.id order by columnid,ordernum desc");
+            gvList.DataSource = dt;
             gvList.DataKeyNames = new string[] { "id" };
             gvList.PageSize = 15;
             gvList.DataBind();
@@ -63,7 +63,7 @@ namespace Privetra
             try
             {
                 DataTable dt;
-                string k = "";
+                string columnId = "";
                 if (id > 0)
                 {
                     dt = GetDataTable("select LinkName,LinkURL,LinkImgPath,LinkInfo,ColumnId,OrderNum,State,Style from [XK_FriendLink] where id=" + id.ToString());
@@ -73,7 +73,7 @@ namespace Privetra
                         txtUrl.Text = dt.Rows[0][1].ToString();
                         txtImg.Text = dt.Rows[0][2].ToString();
                         txtInfo.Text = dt.Rows[0][3].ToString();
-                        k = dt.Rows[0][4].ToString();
+                        columnId = dt.Rows[0][4].ToString();
                         txtSort.Text = dt.Rows[0][5].ToString();
                         rblStata.Items.FindByValue(dt.Rows[0][6].ToString()).Selected = true;
                         rblStyle.Items.FindByValue(dt.Rows[0][7].ToString()).Selected = true;
@@ -93,7 +93,7 @@ namespace Privetra
                 {
                     item = new ListItem(getColumnListName(dt.Rows[i][1].ToString(), dt.Rows[i][2].ToString()), dt.Rows[i][0].ToString());
                     ddlColumn.Items.Add(item);
-                    if (k == dt.Rows[i][0].ToString())
+                    if (columnId == dt.Rows[i][0].ToString())
                     {
                         ddlColumn.Items.FindByValue(dt.Rows[i][0].ToString()).Selected = true;
                     }

@@ -37,13 +37,13 @@ public partial class Manager_Member : Admin
     {
         plEdit.Visible = false;
         plList.Visible = true;
-        DataTable dtColumn;
+        DataTable dt;
         if (ddlGroup.Items.Count < 1)
         {
-            dtColumn = GetDataTable("select id,GroupName from [XK_usergroup]");
+            dt = GetDataTable("select id,GroupName from [XK_usergroup]");
             ddlGroup.DataTextField = "groupName";
             ddlGroup.DataValueField = "id";
-            ddlGroup.DataSource = dtColumn;
+            ddlGroup.DataSource = dt;
             ddlGroup.DataBind();
         }
         string wh = " where a.id>0";
@@ -55,8 +55,8 @@ public partial class Manager_Member : Admin
         {
             wh = wh + " and b.id=" + uId.ToString();
         }
-        dtColumn = GetDataTable("select a.id as id,a.reg_name as reg_name,b.groupname as groupname,a.Email as email,a.RegTime as regtime,iif(a.state=1,'允许','等待') as state from xk_user a left join XK_usergroup b on a.user_group=b.id " + wh + " order by a.id desc");
-        gvList.DataSource = dtColumn;
+        dt = GetDataTable("select a.id as id,a.reg_name as reg_name,b.groupname as groupname,a.Email as email,a.RegTime as regtime,iif(a.state=1,'允许','等待') as state from xk_user a left join XK_usergroup b on a.user_group=b.id " + wh + " order by a.id desc");
+        gvList.DataSource = dt;
         gvList.DataKeyNames = new string[] { "id" };
         gvList.DataBind();
     }

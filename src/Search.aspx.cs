@@ -18,15 +18,15 @@ public partial class Search : BasicPage
         ltFooter.Text = this.pageFooter();
         Title = "站内搜索 - " + SysInfo[0];
         ltNav.Text = "<a href=\"Default.aspx\">" + SysInfo[0] + "</a> --> 站内搜索";
-        int Page = 1;
+        int pageIndex = 1;
         if (this.q("page") != "")
         {
-            int.TryParse(this.q("page"), out Page);
+            int.TryParse(this.q("page"), out pageIndex);
         }
-        Page = Page < 1 ? 1 : Page;
-        if (Page > 1)
+        pageIndex = pageIndex < 1 ? 1 : pageIndex;
+        if (pageIndex > 1)
         {
-            this.getSearch(Page, this.q("t"), this.q("c"), this.q("keys"));
+            this.getSearch(pageIndex, this.q("t"), this.q("c"), this.q("keys"));
         }
         if (!IsPostBack)
         {
