@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Privetra.Tests;
 
-/// <summary>Issue 5: admin articles, reviews, article templates and page templates.</summary>
+/// <summary>Admin articles, reviews, article templates and page templates.</summary>
 [Collection("site")]
 public class ContentTests
 {

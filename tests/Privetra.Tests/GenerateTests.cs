@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Privetra.Tests;
 
-/// <summary>Issue 6: static HTML (MakeIndex, MakeList, MakeView), script files (MakeJs), data refresh (Reload), static mode.</summary>
+/// <summary>Static HTML (MakeIndex, MakeList, MakeView), script files (MakeJs), data refresh (Reload), static mode.</summary>
 [Collection("site")]
 public class GenerateTests
 {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Privetra.Tests;
 
-/// <summary>Public pages (issue 3): lists, article page, search, members, reviews, placards.</summary>
+/// <summary>Public pages: lists, article page, search, members, reviews, placards.</summary>
 [Collection("site")]
 public class PublicTests
 {
